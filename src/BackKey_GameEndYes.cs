@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class BackKey_GameEndYes : MonoBehaviour {
+
+	public void OnClick () {
+
+        Application.Quit();
+    }
+}

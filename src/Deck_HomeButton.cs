@@ -1,0 +1,14 @@
+using UnityEngine;
+using Common;
+
+public class Deck_HomeButton : MonoBehaviour
+{
+    public void OnClick()
+    {
+        PlayerPrefs.SetString("Deck1", (string)TetojisCore.Deck[0]);
+        PlayerPrefs.SetString("Deck2", (string)TetojisCore.Deck[1]);
+        PlayerPrefs.SetString("Deck3", (string)TetojisCore.Deck[2]);
+        SingletonMonoBehaviour<AudioManager>.Instance.PlaySE("set", 0.0f);
+        SingletonMonoBehaviour<FadeManager>.Instance.LoadLevel("02_Home/02_Home", 1);
+    }
+}

@@ -1,0 +1,75 @@
+/*
+ * Shared data types: a file-load result holding an error code and a path, a key list whose MAX
+ * entry gives the count, and a window bundle of object, message and toggles. Further enums hold
+ * bit-shift values.
+ */
+using UnityEngine;
+using UnityEngine.UI;
+using System;
+
+namespace ElteLin {
+    public struct WebLoadingResult {
+		public int ErrorCode;
+		public string FilePath;
+
+	}
+	public enum KEYCODE{
+		A,
+		B,
+		X,
+		Y,
+		MENU,
+		/// <summary>
+		/// MAX equals 5, the number of keys before it.
+		/// </summary>
+		MAX,
+	}
+
+	/// <summary>
+	/// Serializable lets Unity show and fill this struct in Inspector fields.
+	/// </summary>
+	[Serializable]
+	public struct ZALDENIX_GeneralWindow{
+		public GameObject obj;
+		public Text message;
+		public Toggle[] Button;
+
+	}
+}
+
+namespace Common {
+	internal enum Score{
+		MAX = 1,
+		QUARTER = 1<<5,
+		HARF = 1<<3,
+
+	}
+	internal enum PlusTimeNum{
+		MAX = 0,
+		QUARTER = 1 << 1,
+		HARF = 1,
+
+	}
+}
+
+/// <summary>
+/// Each value is a distinct power of two, so values can be combined with | and tested with &amp;.
+/// </summary>
+internal enum Info{
+	MAX = 1 << 0,
+	QUARTER = 1 << 3,
+	HALF_HEIGHT = 1 << 1,
+	HALF_WIDTH = 1 << 2,
+	POS_1 = 1 << 4,
+	POS_2 = 1 << 5,
+	POS_3 = 1 << 6,
+	POS_4 = 1 << 7,
+	FORMATION_1 = 1 << 8,
+	FORMATION_2 = 1 << 9,
+	FORMATION_3 = 1 << 10,
+	FORMATION_4 = 1 << 12,
+	FORMATION_5 = 1 << 13,
+	FORMATION_6 = 1 << 14,
+	FORMATION_7 = 1 << 15,
+	FLG_REMOVE = 1 << 16,
+}

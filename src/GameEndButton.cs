@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class GameEndButton : MonoBehaviour
+{
+
+    public void OnClick()
+    {
+        SingletonMonoBehaviour<AudioManager>.Instance.PlaySE("select", 0);
+        SingletonMonoBehaviour<AdmobManager>.Instance.interstitialShow();
+        Common.TetojisCore.PlayMode = 3;
+        SingletonMonoBehaviour<FadeManager>.Instance.LoadLevel("02_Home/02_Home", 1f);
+    }
+}

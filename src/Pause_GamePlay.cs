@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class Pause_GamePlay : MonoBehaviour
+{
+    public void OnClick()
+    {
+        AudioManager.Instance.PlaySE("select");
+        Pauser.Resume();
+    }
+}

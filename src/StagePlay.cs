@@ -1,0 +1,15 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Common;
+
+public class StagePlay : MonoBehaviour {
+
+    public void OnClick()
+    {
+        SingletonMonoBehaviour<AudioManager>.Instance.PlaySE("set");
+
+        TetojisCore.PlayMode = 1;
+        SingletonMonoBehaviour<FadeManager>.Instance.LoadLevel("07_GameMain/GameMain");
+    }
+}
