@@ -35,7 +35,7 @@ public class Back : MonoBehaviour
                 }
                 else
                 {
-                    SingletonMonoBehaviour<FadeManager>.Instance.GetBackKey2("02_Home/02_Home");
+                    SingletonMonoBehaviour<FadeManager>.Instance.GetBackKey2("02_Home/02_Home", 1.0f);
                 }
             }
         }

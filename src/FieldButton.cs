@@ -9,6 +9,9 @@ using ElteLin;
 /// </remarks>
 public class FieldButton : ZALDENIX_FlickSystem
 {
+	// FlickFlgの添字
+	new enum FlickDir { UP, DOWN }
+
 	// ゲームメインプレハブ
 	GameMain piece;
 

@@ -10,6 +10,28 @@ using Common;
 
 public class KanjiFormation : MonoBehaviour
 {
+	//漢字組み立ての形（Kanji_UnionDataの組み立て番号、KanjiFormation_1～7）
+	public enum FormationType
+	{
+		Left_Right = 1,
+		Up_Down,
+		Up_Left_DownLeft,
+		UpLeft_Wrap,
+		Up_Down_Left,
+		Up_Right_DownRight,
+		Up_RightDown_LeftDown,
+	}
+
+	//FieldMap_OtherInfoの判定用フラグ
+	public enum OtherFlag
+	{
+		space = POS_INFO.MAX | POS_INFO.HALF_HEIGHT | POS_INFO.HALF_WIDTH | POS_INFO.QUARTER,
+		right = POS_INFO.HALF_HEIGHT,
+		up = POS_INFO.HALF_WIDTH,
+		down = POS_INFO.DOWN,
+		guide = POS_INFO.FLG_REMOVE,
+	}
+
 	//漢字組み立ての判定に使用するフィールド（ナンバー付き変数）
 	public static int[,]	FieldMap			= new int[10, 16];		//漢字リスト（０～２１せいせいすう。９９９＋（０～２１）は漢字確定）
 	public static int[,]	FieldMap_ID			= new int[10, 16];

@@ -10,6 +10,6 @@ public class StagePlay : MonoBehaviour {
         SingletonMonoBehaviour<AudioManager>.Instance.PlaySE("set");
 
         TetojisCore.PlayMode = 1;
-        SingletonMonoBehaviour<FadeManager>.Instance.LoadLevel("07_GameMain/GameMain");
+        SingletonMonoBehaviour<FadeManager>.Instance.LoadLevel("07_GameMain/GameMain", 1.0f);
     }
 }

@@ -36,6 +36,13 @@ namespace Common
     }
 
 
+    //プレイモード（TetojisCore.PlayMode の値）
+    public static class PLAYMODE
+    {
+        public const int STAGE = 1;
+        public const int SELECT = 3;
+    }
+
     //変数定義
     public class TetojisCore
     {

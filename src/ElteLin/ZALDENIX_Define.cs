@@ -55,7 +55,7 @@ namespace Common {
 /// <summary>
 /// Each value is a distinct power of two, so values can be combined with | and tested with &amp;.
 /// </summary>
-internal enum Info{
+internal enum POS_INFO{
 	MAX = 1 << 0,
 	QUARTER = 1 << 3,
 	HALF_HEIGHT = 1 << 1,
@@ -64,6 +64,10 @@ internal enum Info{
 	POS_2 = 1 << 5,
 	POS_3 = 1 << 6,
 	POS_4 = 1 << 7,
+	DOWN = POS_1,
+	Left = POS_2,
+	Up = POS_3,
+	Up_Left = POS_4,
 	FORMATION_1 = 1 << 8,
 	FORMATION_2 = 1 << 9,
 	FORMATION_3 = 1 << 10,
@@ -72,4 +76,8 @@ internal enum Info{
 	FORMATION_6 = 1 << 14,
 	FORMATION_7 = 1 << 15,
 	FLG_REMOVE = 1 << 16,
+}
+
+internal enum CHECK_INFO{
+	CHK_SEARCHED = POS_INFO.FLG_REMOVE,
 }

@@ -555,7 +555,7 @@ namespace FieldCommon
                 }
                 else
                 {
-                    Pauser.Resume(POS: true,In: false, Map: false); //入力を復帰
+                    Pauser.Resume(EffPause: true, gameoverPause: false, gameRestart: false); //入力を復帰
 
                     DownFlg = false;
                 }
@@ -645,7 +645,7 @@ namespace FieldCommon
                 RemoveObj.Clear();
                 RemovePiecePos.Clear();
                 RemovePieceInfo.Clear();
-                Pauser.Resume(POS: true, In: false, Map: false);
+                Pauser.Resume(EffPause: true, gameoverPause: false, gameRestart: false);
                 RemoveFlg = false;
                 DownFlg = true;
             }
@@ -688,7 +688,7 @@ namespace FieldCommon
 
                     
 
-                    Pauser.Pause(POS: true, In: false, Map: false);
+                    Pauser.Pause(EffPause: true, gameoverPause: false, gameRestart: false);
 
                     RemoveKanji_Add(MaxPiece.GetComponent<RectTransform>().position, MaxPiece, FieldMap_OtherInfo[x,y]);
 
