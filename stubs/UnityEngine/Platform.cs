@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Net.Http;
 using System.Runtime.InteropServices;
 using System.Threading.Tasks;
@@ -228,10 +229,9 @@ namespace UnityEngine
         public static void UnloadUnusedAssets() { }
     }
 
-    /// <summary>A real HTTP GET; HttpClient honours HTTP_PROXY, so a run can point it at a local server.</summary>
+    /// <summary>A real HTTP GET, through the proxy that HTTP_PROXY names when it is made, so a run can point it at a local server.</summary>
     public class WWW
     {
-        static readonly HttpClient client = new HttpClient();
         readonly Task task;
 
         public string url { get; }
@@ -243,10 +243,12 @@ namespace UnityEngine
         public WWW(string url)
         {
             this.url = url;
+            string proxy = Environment.GetEnvironmentVariable("HTTP_PROXY");
             task = Task.Run(async () =>
             {
                 try
                 {
+                    using var client = string.IsNullOrEmpty(proxy) ? new HttpClient() : new HttpClient(new HttpClientHandler { Proxy = new WebProxy(proxy) });
                     HttpResponseMessage response = await client.GetAsync(url);
                     if (!response.IsSuccessStatusCode) error = (int)response.StatusCode + " " + response.ReasonPhrase;
                     else bytes = await response.Content.ReadAsByteArrayAsync();
