@@ -252,7 +252,7 @@ namespace KanjiGuide
 								return true;
 							}
 						}
-						else if((KanjiFormation.FieldMap_OtherInfo[x, y] & (int)KanjiFormation.OtherFlag.up) != 0
+						if((KanjiFormation.FieldMap_OtherInfo[x, y] & (int)KanjiFormation.OtherFlag.up) != 0
 							&& KanjiFormation.FieldMap[x, y] < 999)
 						{//右下にパネルが有り
 							if(KanjiFormation.FieldMap[x + 1, y - 1] < 999
