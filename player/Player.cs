@@ -2,7 +2,7 @@
  * The host's part of the engine: loads the game's scenes on the Unity stand-in, puts the game's own
  * scripts on their named objects, fires the start animation's events and runs frames, taps and
  * input from commands read on standard input, one a line, until "quit" or the end of input:
- *   frames N | click PATH [METHOD] | set PATH VALUE | touch X Y | release | key NAME | show | quit
+ *   frames N | click PATH [METHOD] | set PATH [VALUE] | touch X Y | release | key NAME | show | quit
  * The scenes are not written: each holds only which scripts sit on which object, in this order.
  */
 using System;
@@ -217,8 +217,9 @@ public static class Player
                 break;
             case "set":
                 GameObject target = GameObject.Find(word[1]);
-                foreach (InputField field in target.GetComponents<InputField>()) field.text = word[2];
-                foreach (Slider slider in target.GetComponents<Slider>()) slider.value = float.Parse(word[2], CultureInfo.InvariantCulture);
+                string value = word.Length > 2 ? word[2] : string.Empty;
+                foreach (InputField field in target.GetComponents<InputField>()) field.text = value;
+                foreach (Slider slider in target.GetComponents<Slider>()) slider.value = float.Parse(value, CultureInfo.InvariantCulture);
                 break;
             case "touch":
                 Input.mouseButtons[0] = true;
