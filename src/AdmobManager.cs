@@ -55,6 +55,7 @@ public class AdmobManager : SingletonMonoBehaviour<AdmobManager>
 
     public void SetFalse_Video_PlayEnd()
     {
+        isVideo_PlayEnd = 0;
     }
 
     //シーンが切り替わっても破棄されない
