@@ -136,6 +136,11 @@ public class AdmobManager : SingletonMonoBehaviour<AdmobManager>
 
     public void RequestRewardBasedVideo()
     {
+        if (rewardBasedEventHandlersSet) return;
+        Maio.OnFinished += OnFinishedAd;
+        Maio.OnClosedAd += OnClosedAd;
+        Maio.OnFailed += OnFailed;
+        rewardBasedEventHandlersSet = true;
     }
 
     //広告を辞めたら
@@ -186,7 +191,9 @@ public class AdmobManager : SingletonMonoBehaviour<AdmobManager>
 
     public void pushAds()
     {
+        AudioManager.Instance.ChangeBGMVolume_0();
 
+        Maio.Show(Android_Video);
     }
 
     public void OnFinishedAd(string zoneId, int playtime, bool skipped, string rewardParam)

@@ -7,5 +7,6 @@ public class Video_YesButton : MonoBehaviour
 	{
 		/** 広告表示 */
 		//別管理
+		SingletonMonoBehaviour<AdmobManager>.Instance.pushAds();
 	}
 }
