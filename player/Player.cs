@@ -77,7 +77,8 @@ public static class Player
         },
         ["03_StageMode/03_StageSelect"] = new[]
         {
-            ("StageMain", new[] { typeof(StageMain) }, (string)null),
+            ("UI_BackGround/Help", new[] { typeof(Help) }, (string)null),
+            ("StageMain", new[] { typeof(StageMain) }, null),
             ("StageSelectButton1", new[] { typeof(StageSelect) }, null),
             ("StageSelectButton2", new[] { typeof(StageSelect) }, null),
             ("StageSelectButton3", new[] { typeof(StageSelect) }, null),
@@ -87,7 +88,6 @@ public static class Player
             ("StagePlay/Play", new[] { typeof(StagePlay) }, null),
             ("TutorialNextButton", new[] { typeof(Stage_Tutorial_Next) }, null),
             ("TutorialBackButton", new[] { typeof(Stage_Tutorial_Back) }, null),
-            ("UI_BackGround/Help", new[] { typeof(Help) }, null),
             ("ReturnHome", new[] { typeof(ReturnHome) }, null),
         },
         ["04_TimeMode/04_TimeMode"] = new[]
