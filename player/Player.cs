@@ -78,6 +78,7 @@ public static class Player
         ["03_StageMode/03_StageSelect"] = new[]
         {
             ("UI_BackGround/Help", new[] { typeof(Help) }, (string)null),
+            ("HelpDisp/Back", new[] { typeof(Help_Back) }, null),
             ("StageMain", new[] { typeof(StageMain) }, null),
             ("StageSelectButton1", new[] { typeof(StageSelect) }, null),
             ("StageSelectButton2", new[] { typeof(StageSelect) }, null),
