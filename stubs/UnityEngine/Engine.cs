@@ -246,7 +246,7 @@ namespace UnityEngine
             return copy;
         }
 
-        /// <summary>Copies the serialized fields: all of an engine component's, a script's public and [SerializeField] ones.</summary>
+        /// <summary>Copies the serialized fields: all of an engine component's, a script's public ones.</summary>
         static void CopyFields(Component from, Component to, Dictionary<Object, Object> map)
         {
             if (from is Behaviour b) ((Behaviour)to).enabled = b.enabled;
@@ -255,7 +255,7 @@ namespace UnityEngine
                 bool engine = t.Assembly == typeof(Engine).Assembly;
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (!engine && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+                    if (!engine && !f.IsPublic) continue;
                     if (typeof(Events.UnityEventBase).IsAssignableFrom(f.FieldType)) continue;
                     object value = f.GetValue(from);
                     if (value is Object o && map.TryGetValue(o, out Object mapped)) value = mapped;
