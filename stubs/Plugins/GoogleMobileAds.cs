@@ -31,13 +31,11 @@ namespace GoogleMobileAds.Api
 
     public class BannerView
     {
-        public bool IsShown { get; private set; }
-
         public BannerView(string adUnitId, AdSize adSize, AdPosition position) { }
 
-        public void LoadAd(AdRequest request) => IsShown = true;
-        public void Hide() => IsShown = false;
-        public void Destroy() => IsShown = false;
+        public void LoadAd(AdRequest request) { }
+        public void Hide() { }
+        public void Destroy() { }
     }
 
     public class InterstitialAd

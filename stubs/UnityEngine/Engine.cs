@@ -101,7 +101,6 @@ namespace UnityEngine
             }
             Input.EndFrame();
             Time.time += Time.deltaTime;
-            Time.frameCount++;
         }
 
         internal static void Destroy(Object obj)
@@ -270,7 +269,6 @@ namespace UnityEngine
         /// <summary>Fixed at 1/30 s a frame, the game's target rate.</summary>
         public static float deltaTime => 1f / 30f;
         public static float time { get; internal set; }
-        public static int frameCount { get; internal set; }
     }
 }
 

@@ -36,7 +36,6 @@ namespace UnityEngine
         public static Vector3 zero => new Vector3(0, 0, 0);
         public static Vector3 one => new Vector3(1, 1, 1);
         public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
-        public Vector3 normalized { get { var v = this; v.Normalize(); return v; } }
         public void Normalize()
         {
             float m = magnitude;
@@ -98,7 +97,6 @@ namespace UnityEngine
         public static float Acos(float f) => (float)Math.Acos(f);
         public static int CeilToInt(float f) => (int)Math.Ceiling(f);
         public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
-        public static int Clamp(int value, int min, int max) => value < min ? min : value > max ? max : value;
         public static float Clamp01(float value) => Clamp(value, 0f, 1f);
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
     }
