@@ -9,8 +9,9 @@ using ElteLin;
 /// </remarks>
 public class FieldButton : ZALDENIX_FlickSystem
 {
-	// FlickFlgの添字
-	new enum FlickDir { UP, DOWN }
+	// FlickFlgの残りフレームと比べる値（DOWN 0、UP 1）
+	// 下フリックは残りが0より多ければ一度だけ速く落とし、上フリックは1より多い間UpFlickを立て、1未満で下ろす
+	new enum FlickDir { DOWN, UP }
 
 	// ゲームメインプレハブ
 	GameMain piece;

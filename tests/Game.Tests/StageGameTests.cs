@@ -173,7 +173,9 @@ public class StageGameTests : SceneTest
         Assert.Equal(new[] { "林" }, TetojisCore.SuccessKanji);
         Assert.Equal("林", TetojisCore.NewSuccessKanji);
 
-        // a tap on it takes it away with its neighbour, scores 2 x 8 twice over a chain of 2 and adds 2 s
+        // once an up flick on the field has run out, a tap on it takes it away with its neighbour,
+        // scores 2 x 8 twice over a chain of 2 and adds 2 s
+        Run("touch 540 400", "touch 540 600", "touch 540 800", "release", "frames 10");
         Assert.NotEqual(127f / 255f, Alpha("MissionClear"));
         TetojisCore.Score = 290;
         float time = TetojisCore.TimeCnt;
