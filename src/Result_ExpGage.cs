@@ -100,7 +100,7 @@ public class Result_ExpGage : MonoBehaviour
 
 		if (0 < this.expCnt)
 		{
-			if (this.nowExp >= this.exp)
+			if (this.nowExp > this.exp)
 			{
 				++this.exp;
 			}

@@ -26,6 +26,12 @@ public class StageGameTests : SceneTest
 
     static float XOf(string path) => GameObject.Find(path).transform.localPosition.x;
 
+    static string Gauge()
+    {
+        Slider slider = GameObject.Find("Slider").GetComponent<Slider>();
+        return slider.value + "/" + slider.maxValue;
+    }
+
     static float Alpha(string path) => GameObject.Find(path).GetComponent<Image>().color.a;
 
     /// <summary>From home to the stage select, that page's stage button, Play, and the game's first frame.</summary>
@@ -263,7 +269,14 @@ public class StageGameTests : SceneTest
         Assert.Equal("林森", PlayerPrefs.GetString("KanjiDic"));
         Assert.Equal(2, PlayerPrefs.GetInt("Level"));
         Assert.Equal(4, PlayerPrefs.GetInt("NowEXP"));
-        Assert.Equal(12f, GameObject.Find("Slider").GetComponent<Slider>().maxValue);
+        Assert.Equal("4/12", Gauge());
+
+        // without a level-up the gauge stops at the experience too
+        TetojisCore.NewSuccessKanji = "明";
+        Engine.LoadScene("08_Result/08_Result");
+        Run("frames 1", "click OkButton", "frames 30");
+        Assert.Equal(2, PlayerPrefs.GetInt("Level"));
+        Assert.Equal("7/12", Gauge());
 
         Run("click ReturnHome", "frames 40");
         Assert.Equal("03_StageMode/03_StageSelect", Engine.SceneName);
