@@ -149,6 +149,7 @@ public static class Player
         ["08_Result/08_Result"] = new[]
         {
             ("Mission", new[] { typeof(Result_MissionDisp) }, (string)null),
+            ("NewKanji/Piece", Type.EmptyTypes, null),
             ("Slider", new[] { typeof(Result_ExpGage) }, null),
             ("Score", new[] { typeof(Result_Score) }, null),
             ("OkButton", new[] { typeof(OkButton) }, null),

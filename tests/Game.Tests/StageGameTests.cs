@@ -266,6 +266,7 @@ public class StageGameTests : SceneTest
         Run("click OkButton", "frames 30");
         Assert.Equal(0f, YOf("NewKanji"));
         Assert.Equal("林森", TextAt("NewKanji/Piece0/PieceImage/Text") + TextAt("NewKanji/Piece1/PieceImage/Text"));
+        Assert.Equal(960f, GameObject.Find("NewKanji/Piece0").transform.position.y);
         Assert.Equal("林森", PlayerPrefs.GetString("KanjiDic"));
         Assert.Equal(2, PlayerPrefs.GetInt("Level"));
         Assert.Equal(4, PlayerPrefs.GetInt("NowEXP"));
