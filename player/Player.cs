@@ -18,7 +18,7 @@ public static class Player
 {
     public const string FirstScene = "00_First";
 
-    /// <summary>Windows that a script shows by raising them 1920: they wait one screen below.</summary>
+    /// <summary>Windows that a script shows by raising them 1920: they wait one screen below, and show lists those on the screen.</summary>
     static readonly string[] Windows =
     {
         "UserNameWindow", "DataDelete_YesNo", "Window2", "BackKeyWindow", "UserNameChange", "NewsDisp", "HelpDisp",
@@ -254,6 +254,8 @@ public static class Player
             string path = go.name;
             for (Transform t = go.transform.parent; t != null; t = t.parent) path = t.name + "/" + path;
             string at = " @" + go.transform.position;
+            float y = go.transform.position.y;
+            if (Windows.Contains(go.name) && 0 < y && y < Screen.height) Console.WriteLine(path + at + " window");
             foreach (Text text in go.GetComponents<Text>()) Console.WriteLine(path + at + " text \"" + text.text.Replace("\n", "\\n") + "\" " + text.color);
             foreach (Image image in go.GetComponents<Image>()) Console.WriteLine(path + at + " image " + image.color);
             foreach (Slider slider in go.GetComponents<Slider>()) Console.WriteLine(path + at + " slider " + slider.value + "/" + slider.maxValue);

@@ -40,6 +40,17 @@ public abstract class SceneTest : IDisposable
         foreach (string line in lines) Player.Run(line);
     }
 
+    /// <summary>What the player's show command prints, a line each.</summary>
+    protected static string[] Shown()
+    {
+        TextWriter console = Console.Out;
+        var output = new StringWriter();
+        Console.SetOut(output);
+        Player.Run("show");
+        Console.SetOut(console);
+        return output.ToString().Split(Environment.NewLine);
+    }
+
     protected static string TextAt(string path) => GameObject.Find(path).GetComponent<UnityEngine.UI.Text>().text;
 
     protected static float YOf(string path) => GameObject.Find(path).transform.localPosition.y;

@@ -1,6 +1,7 @@
 /*
  * Stage mode as a player meets it: stage select, a stage game, and the result.
  */
+using System.Linq;
 using Common;
 using UnityEngine;
 using UnityEngine.UI;
@@ -267,6 +268,7 @@ public class StageGameTests : SceneTest
         Assert.Equal(0f, YOf("NewKanji"));
         Assert.Equal("林森", TextAt("NewKanji/Piece0/PieceImage/Text") + TextAt("NewKanji/Piece1/PieceImage/Text"));
         Assert.Equal(960f, GameObject.Find("NewKanji/Piece0").transform.position.y);
+        Assert.Equal(new[] { "Canvas/NewKanji @(540.0, 960.0, 0.0) window" }, Shown().Where(line => line.EndsWith(" window")));
         Assert.Equal("林森", PlayerPrefs.GetString("KanjiDic"));
         Assert.Equal(2, PlayerPrefs.GetInt("Level"));
         Assert.Equal(4, PlayerPrefs.GetInt("NowEXP"));
