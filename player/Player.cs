@@ -253,9 +253,9 @@ public static class Player
         {
             string path = go.name;
             for (Transform t = go.transform.parent; t != null; t = t.parent) path = t.name + "/" + path;
-            string at = " @" + go.transform.position;
-            float y = go.transform.position.y;
-            if (Windows.Contains(go.name) && 0 < y && y < Screen.height) Console.WriteLine(path + at + " window");
+            Vector3 position = go.transform.position;
+            string at = " @" + position;
+            if (Windows.Contains(go.name) && 0 < position.y && position.y < Screen.height) Console.WriteLine(path + at + " window");
             foreach (Text text in go.GetComponents<Text>()) Console.WriteLine(path + at + " text \"" + text.text.Replace("\n", "\\n") + "\" " + text.color);
             foreach (Image image in go.GetComponents<Image>()) Console.WriteLine(path + at + " image " + image.color);
             foreach (Slider slider in go.GetComponents<Slider>()) Console.WriteLine(path + at + " slider " + slider.value + "/" + slider.maxValue);
