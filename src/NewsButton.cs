@@ -112,6 +112,9 @@ public class NewsButton : MonoBehaviour {
     void Update () {
 
 		switch (DispFlg) {
+		case 0:	//ウィンドウを閉じている時は位置を動かさない
+			return;
+
 		case 1:	//ウィンドウを表示中
 
 			if(WindowY < 1920){

@@ -158,6 +158,12 @@ public class TitleHomeTests : SceneTest
             Assert.Equal(-1920f, YOf(window));
         }
 
+        Run("click UI_BackGround/Help", "frames 12", "click HelpDisp/NewsDispButton Help_OnClick", "frames 12");
+        Assert.Equal(0f, YOf("NewsDisp"));
+        Run("click NewsDisp/Back", "frames 8");
+        Assert.Equal(-1920f, YOf("NewsDisp"));
+        Assert.Equal(0f, YOf("HelpDisp"));
+
         Run("set BGMSlider 0.25", "set SESlider 0.5");
         Assert.Equal(0.25f, PlayerPrefs.GetFloat("BGM_VOLUME_KEY"));
         Assert.Equal(0.5f, PlayerPrefs.GetFloat("SE_VOLUME_KEY"));
