@@ -126,7 +126,7 @@ namespace ElteLin
             outVec.y = (float)VecToRad(new Vector3(0.0f, 0.0f, -1.0f), temp) / (float)Math.PI * 180.0f;
             // Roll is always 0; pitch below comes from the normalized y component only.
             outVec.z = 0.0f;
-            outVec.x = (float)Math.Sin(vec.y) * 90.0f;
+            outVec.x = (float)(Math.Asin(vec.y) / Math.PI * 180.0);
             return outVec;
         }
 
@@ -326,10 +326,10 @@ namespace ElteLin
             Matrix4x4 pOut = Matrix4x4.identity;
 
             // Scale multiplies on the right, so it acts in local space before the axis columns.
-            // SetColumn(3, Pos) then replaces the column 3 values written by AxisToMatrix.
+            // SetColumn(3, Pos with w 1) then replaces the column 3 values written by AxisToMatrix.
             AxisToMatrix(front, up, ref pOut);
             pOut *= Matrix4x4.Scale(scale);
-            pOut.SetColumn(3, Pos);
+            pOut.SetColumn(3, new Vector4(Pos.x, Pos.y, Pos.z, 1.0f));
 
             return pOut;
         }
@@ -401,7 +401,7 @@ namespace ElteLin
             if (File.Exists(Application.persistentDataPath + "/" + filename) == false)
             {
                 //	ファイルが無いのでサーバーからダウンロード
-                WWW www = new WWW(
+                using WWW www = new WWW(
                     "http://www.files.example/test/m/000user/Unity/" + filename
                     );
                 //	ダウンロード完了を待つ
@@ -420,8 +420,8 @@ namespace ElteLin
                     Debug.Log("DownloadComplete!\r\n");
 
                     //	ストレージに書き込み
-                    File.WriteAllBytes(Application.persistentDataPath + "/" +
-                        Path.GetFileName(www.url), www.bytes);
+                    Directory.CreateDirectory(Path.GetDirectoryName(Application.persistentDataPath + "/" + filename));
+                    File.WriteAllBytes(Application.persistentDataPath + "/" + filename, www.bytes);
                 }
                 else
                 {
@@ -448,14 +448,14 @@ namespace ElteLin
             if (filename != string.Empty)
             {
                 byte[] bytes = File.ReadAllBytes(filename);
-                // LoadImage resizes the texture to the decoded image. The sprite rect below is
-                // fixed at 256x64, with its pivot at the bottom-left corner.
-                Texture2D result = new Texture2D(256, 64);
+                // LoadImage resizes the texture to the decoded image. The sprite rect below takes
+                // the given width and height, with its pivot at the bottom-left corner.
+                Texture2D result = new Texture2D(width, height);
                 result.LoadImage(bytes);
 
                 return Sprite.Create(
                     result,
-                    new Rect(0.0f, 0.0f, 256.0f, 64.0f),
+                    new Rect(0.0f, 0.0f, width, height),
                     new Vector2(0.0f, 0.0f));
             }
             return null;

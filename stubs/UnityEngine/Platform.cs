@@ -230,7 +230,7 @@ namespace UnityEngine
     }
 
     /// <summary>A real HTTP GET, through the proxy that HTTP_PROXY names when it is made, so a run can point it at a local server.</summary>
-    public class WWW
+    public class WWW : IDisposable
     {
         readonly Task task;
 
@@ -259,6 +259,8 @@ namespace UnityEngine
                 }
             });
         }
+
+        public void Dispose() { }
     }
 
     public class Texture2D : Object
@@ -287,7 +289,8 @@ namespace UnityEngine
     public class Sprite : Object
     {
         public Texture2D texture { get; private set; }
+        public Rect rect { get; private set; }
 
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture };
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture, rect = rect };
     }
 }

@@ -71,6 +71,7 @@ public class HelperTests : SceneTest, IDisposable
         Near(new Vector3(1, 2, 3), Func.RotationVec(new Vector3(1, 2, 3), Vector3.zero, 1f));
 
         Near(new Vector3(0, 90, 0), Func.EulerVec(new Vector3(3, 0, 0)));
+        Near(new Vector3(45, 90, 0), Func.EulerVec(new Vector3(3, 3, 0)));
         Assert.Equal(Math.PI / 2, Func.VecToRad(new Vector3(0, 0, -1), new Vector3(2, 0, 0)), 4);
         Assert.Equal(-Math.PI / 2, Func.VecToRad(new Vector3(0, 0, -1), new Vector3(-1, 0, 0)), 4);
         Assert.Equal(Math.PI, Func.VecToRad(new Vector3(0, 0, 1), new Vector3(0, 0, -5)), 4);
@@ -102,6 +103,7 @@ public class HelperTests : SceneTest, IDisposable
         Near(new Vector3(0, 3, 0), new Vector3(m.m01, m.m11, m.m21));
         Near(new Vector3(4, 0, 0), new Vector3(m.m02, m.m12, m.m22));
         Near(new Vector3(5, 6, 7), new Vector3(m.m03, m.m13, m.m23));
+        Assert.Equal(1f, m.m33);
     }
 
     [Fact]
@@ -175,11 +177,12 @@ public class HelperTests : SceneTest, IDisposable
     {
         using var server = new Server(new Dictionary<string, byte[]> { ["logo.png"] = Png });
 
-        Sprite sprite = Func.WebLoading_Texture("logo.png", 256, 64);
+        Sprite sprite = Func.WebLoading_Texture("logo.png", 300, 70);
 
         Assert.Equal(new[] { "logo.png" }, server.Requests);
         Assert.Equal(Png, File.ReadAllBytes(Path.Combine(SaveFolder, "logo.png")));
         Assert.Equal((300, 70), (sprite.texture.width, sprite.texture.height));
+        Assert.Equal(new Rect(0, 0, 300, 70), sprite.rect);
         Assert.Equal(Application.persistentDataPath + "/logo.png", Func.WebLoading("logo.png"));
         Assert.Single(server.Requests);
     }
