@@ -73,8 +73,8 @@ public class DeckSetMain : MonoBehaviour
 
         Vector3 NotePos = new Vector3(Piece.position.x, Piece.position.y, Piece.position.z);
 
-        int count = 0;
-        for (int i = 1; i <TetojisCore.CanUseKanji.Length; i++)
+        int count = 1;
+        for (int i = 0; i <TetojisCore.CanUseKanji.Length; i++)
         {
             if(3 < count)
             {

@@ -74,10 +74,11 @@ public class DeckDictionaryTests : SceneTest
     [Fact]
     public void DeckSlotsTakeAndDropKanjiAndHomeSavesEveryDeck()
     {
-        Save(canUse: "木日月口田力", deck1: "木日月口 ", deck2: "木日月口田");
+        Save(canUse: "木日月口田力心目", deck1: "木日月口 ", deck2: "木日月口田");
         Load("05_DeckSet/05_DeckSet");
         Run("frames 1");
         Assert.Equal("力", TextAt("Piece5/PieceImage/Text"));
+        Assert.Equal(-GameObject.Find("Piece7").transform.position.y, GameObject.Find("Note").GetComponent<RectTransform>().sizeDelta.y);   // the note reaches the last row
         Assert.Equal(new[] { Grey, Grey, Grey, Grey, White, White }, Enumerable.Range(0, 6).Select(PieceImage));
 
         Run("click Kanji5");
