@@ -1,7 +1,8 @@
 /*
  * Freezes and unfreezes every registered object together, and keeps four static pause flags that
  * other code reads through the getters. Each instance adds itself to a shared static list in Start
- * and removes itself in OnDestroy. Pause and Resume set or clear one flag, then walk that list.
+ * and removes itself in OnDestroy. Pause and Resume set or clear one flag, then walk that list;
+ * Resume walks it only once no flag is left set.
  * Each instance records which child Behaviours were enabled, disables them, and later re-enables
  * exactly that recorded set.
  */
@@ -29,12 +30,12 @@ public class Pauser : MonoBehaviour
 	//================================
 	void Start()
 	{
-		// FlgReset runs right after registering, so every Pauser that starts clears all four
-		// static flags, even ones set earlier for a pause that is still in effect.
+		// Only the first Pauser to register clears all four static flags, so one that starts
+		// later, during a pause that is still in effect, leaves them set.
 		targets.Add (this);
 		
 		// フラグの初期化
-		FlgReset ();
+		if (targets.Count == 1) { FlgReset (); }
 	}
 
 	public static void FlgReset()
@@ -132,8 +133,7 @@ public class Pauser : MonoBehaviour
 	//================================
 	public static void Resume(bool EffPause = false, bool gameoverPause = false, bool gameRestart = false)
 	{
-		// Clears only the chosen flag, yet the loop below resumes every target even if another
-		// pause flag is still set.
+		// Clears only the chosen flag; the targets resume only once no pause flag is left set.
 		if( EffPause ){
 			EffPauseFlg = false;
 		}else if( gameoverPause ){
@@ -143,6 +143,9 @@ public class Pauser : MonoBehaviour
 		}else{
 			PauseFlg = false;
 		}
+
+		// 他のポーズが残っていれば動かさない
+		if (PauseFlg || EffPauseFlg || GameOverPauseFlg || GameRestartFlg) { return; }
 
 		foreach (Pauser target in targets)
 		{

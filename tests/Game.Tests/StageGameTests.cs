@@ -208,6 +208,15 @@ public class StageGameTests : SceneTest
         Assert.Equal(time, TetojisCore.TimeCnt);
         Assert.Equal(y, YOf("Image/Piece1"));
 
+        // an effect that ends, or a Pauser that starts, during the pause leaves the game paused
+        Pauser.Pause(EffPause: true);
+        Pauser.Resume(EffPause: true);
+        new GameObject("Effect").AddComponent<Pauser>();
+        Run("frames 60");
+        Assert.True(Pauser.GetPauseFlg());
+        Assert.Equal(time, TetojisCore.TimeCnt);
+        Assert.False(GameObject.Find("Image/Piece1").GetComponent<PieceTouch>().enabled);
+
         Run("click Pause/Play", "frames 60");
         Assert.Equal(-1920f, YOf("Pause"));
         Assert.True(TetojisCore.TimeCnt < time);
