@@ -63,7 +63,7 @@ public class DebugSystem : MonoBehaviour
             "zaldenix:\t" + SystemInfo.operatingSystem +
             "\t" + SystemInfo.processorType +
             "\t" + SystemInfo.processorCount +
-            "\t" + SystemInfo.processorFrequency + "GHz" +
+            "\t" + SystemInfo.processorFrequency + "MHz" +
             "\t" + SystemInfo.graphicsMemorySize +
             "\t" + SystemInfo.systemMemorySize +
             "\t" + SystemInfo.graphicsDeviceVersion +

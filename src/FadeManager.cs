@@ -199,14 +199,14 @@ public class FadeManager : SingletonMonoBehaviour<FadeManager>
         
        // Parented under the scene object named Image and moved to the last sibling so it draws
        // above that object's other children.
-       FadeImage = Instantiate(tmpFadeImage, new Vector2(Screen.width / 2f, Screen.height / 2f), new Quaternion(0, 0, 0, 0));
+       FadeImage = Instantiate(tmpFadeImage, new Vector2(Screen.width / 2f, Screen.height / 2f), Quaternion.identity);
         FadeImage.transform.localScale=resize;
         FadeImage.transform.SetParent(GameObject.Find("Image").transform);
        FadeImage.color = new Color(1f, 1f, 1f, this.fadeAlpha);
         FadeImage.transform.SetAsLastSibling();
 
 
-       Loading = Instantiate(tmpLoading, new Vector2(Screen.width / 2f+300*resize.x, Screen.height / 2f -750*resize.y), new Quaternion(0, 0, 0, 0));
+       Loading = Instantiate(tmpLoading, new Vector2(Screen.width / 2f+300*resize.x, Screen.height / 2f -750*resize.y), Quaternion.identity);
        Loading.transform.localScale = resize;
        Loading.transform.SetParent(GameObject.Find("Image").transform);
        Loading.transform.SetAsLastSibling();

@@ -146,7 +146,7 @@ public class Result_ExpGage : MonoBehaviour
 		{
 			Destroy(levelUp);
 		}
-		Quaternion rota = new Quaternion(0, 0, 0, 0);
+		Quaternion rota = Quaternion.identity;
 		levelUp = Instantiate(levelUpTmp,new Vector2(540, 1280),rota);
 		levelUp.transform.localScale = new Vector2(2, 2);
 		levelUp.transform.SetParent(this.gameObject.transform);

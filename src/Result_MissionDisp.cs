@@ -188,7 +188,7 @@ public class Result_MissionDisp : MonoBehaviour
 
 
         //回転なし
-        Quaternion q_rot = new Quaternion(0, 0, 0, 0);
+        Quaternion q_rot = Quaternion.identity;
 
         //プレハブを作成
         StageClear = Instantiate(StageClear, pos, q_rot);

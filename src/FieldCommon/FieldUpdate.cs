@@ -576,7 +576,7 @@ namespace FieldCommon
 		//==================================================================================
         private static void Explosion(Vector3 pos,int info)
         {
-            Quaternion rotation = new Quaternion(0.0f, 0.0f, 0.0f, 0.0f);
+            Quaternion rotation = Quaternion.identity;
             SingletonMonoBehaviour<AudioManager>.Instance.PlaySE("Effect", 0f);
 
             TetojisCore.Chain++;

@@ -171,7 +171,7 @@ namespace KanjiGuide
 							&& KanjiFormation.FieldMap[x, y + 1] < 999
 							&& KanjiFormation.UnionKanji_PartsUniCode[k * 4 + 2] == KanjiFormation.PartsKanji_UniCode[partsKanjiNo]
 							&& KanjiFormation.UnionKanji_PartsUniCode[k * 4 + 0] == KanjiFormation.PartsKanji_UniCode[KanjiFormation.FieldMap[x, y + 1]]
-							&& (KanjiFormation.FieldMap_OtherInfo[x, y] & (int)KanjiFormation.OtherFlag.down) != 0
+							&& (KanjiFormation.FieldMap_OtherInfo[x, y + 1] & (int)KanjiFormation.OtherFlag.down) != 0
 							&& KanjiFormation.UnionKanji_PartsUniCode[k * 4 + 1] == KanjiFormation.PartsKanji_UniCode[KanjiFormation.FieldMap[x, y]]
 							&& KanjiFormation.FieldMap_OtherInfo[x + 1, y] == 0)
 						{//現在地が左下(パネル有)　かつ　左下パーツが項目のパーツと一致
