@@ -16,7 +16,7 @@ public class NextKanji_Second : MonoBehaviour
 		Piecetext	= GetComponent<Text>();
 		
 		byte[] data	= new byte[4];						//byte型の配列（dataというデータを取る）を作成
-		RNGCryptoServiceProvider randam = new RNGCryptoServiceProvider();//乱数の作成。
+		using RNGCryptoServiceProvider randam = new RNGCryptoServiceProvider();//乱数の作成。
 		randam.GetBytes(data);							//dataに乱数入れ込み
 		randamNo	= BitConverter.ToInt32(data, 0);	//最初の4バイトを符号付き整数値に変換
 		randamNo	= Math.Abs(randamNo % TetojisCore.ThisStageKanji.Length);	//現段階の漢字数で割った余りを求める＝出題する漢字を決定
