@@ -537,7 +537,8 @@ namespace FieldCommon
                             PiecePOS_Clear(putX + 1, putY + 1);
 
                             DownKanjiObj(putX, putY - 1);//パーツオブジェクトを動かす
-                            Kanji_Search(FieldMap[putX, putY - 1], putX, putY - 1);
+                            //完成した漢字はパーツとして探索しない
+                            if (FieldMap[putX, putY - 1] < 999) { Kanji_Search(FieldMap[putX, putY - 1], putX, putY - 1); }
 
                         }
                         else

@@ -289,7 +289,8 @@ namespace KanjiGuide
 						if((KanjiFormation.FieldMap_OtherInfo[x, y] & (int)KanjiFormation.OtherFlag.down) != 0
 							&& 1 < y
 							&& KanjiFormation.FieldMap[x, y] < 999
-							&& 0 < KanjiFormation.FieldMap[x, y])
+							&& 0 < KanjiFormation.FieldMap[x, y]
+							&& KanjiFormation.FieldMap[x, y - 1] < 999)
 						{//ボタンタイプ
 							Debug.Log("■■■FieldMap[x - 1, y - 1]:" + KanjiFormation.FieldMap[x - 1, y - 1]);
 							Debug.Log("■■■FieldMap[x, y - 1]:" + KanjiFormation.FieldMap[x, y - 1]);

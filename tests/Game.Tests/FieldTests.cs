@@ -148,6 +148,21 @@ public class FieldTests : SceneTest
         Assert.Equal(new[] { true, false, false, true, true, false, true, false, false, false, true }, p.Select(Alive));
     }
 
+    [Fact]
+    public void AFoundKanjiFallsAsABlockOntoAPart()
+    {
+        StartGame();
+        var p = LandAll("口W31 力W33 田W34").Select(l => l.id).ToArray();
+        Assert.Equal("男", Found);
+
+        KanjiFormation.DownFlg = true;
+        FieldUpdate.PieceDown();
+
+        Assert.False(KanjiFormation.DownFlg);
+        Assert.Equal(216f, YOf("Piece" + p[1]));            // 力 shows 男, and 田 above it is hidden
+        Assert.Equal(p[2], KanjiFormation.FieldMap_ID[3, 3]);
+    }
+
     [Theory]
     [InlineData("日T31", "月", 0)]               // 1: right part missing
     [InlineData("月T41", "日", 0)]               // 1: left part missing
@@ -163,6 +178,7 @@ public class FieldTests : SceneTest
     [InlineData("口Q31 口W32", "口", 1)]         // 6: bottom-right missing
     [InlineData("兄Q31 兄Q41 立Q42", "立", 2)]   // 7: top-left missing
     [InlineData("兄Q31 兄Q41 立Q32", "立", 2)]   // 7: top-right missing
+    [InlineData("十W11 日W12 立Q13 木Q51 斤T61", "立", 3)]   // 3, past a 立 on a found 早
     [InlineData("日T31", "十", -1)]              // 十 makes nothing with 日
     [InlineData("月T31", "月", -1)]              // 月 goes right of 日, not of 月
     public void GuideMarksThePieceBesideWhichTheFallingPartCompletesAKanji(string pieces, string falling, int marked)
