@@ -71,13 +71,8 @@ public class Result_MissionDisp : MonoBehaviour
                     else
                     {
 
-                        // With nothing unlocked yet, the first three characters of ThisStageKanji
-                        // are appended directly, so that string needs at least three characters.
-                        Common.TetojisCore.CanUseKanji += Common.TetojisCore.ThisStageKanji[0];
-
-                        Common.TetojisCore.CanUseKanji += Common.TetojisCore.ThisStageKanji[1];
-
-                        Common.TetojisCore.CanUseKanji += Common.TetojisCore.ThisStageKanji[2];
+                        // With nothing unlocked yet, all of ThisStageKanji is appended directly.
+                        Common.TetojisCore.CanUseKanji += Common.TetojisCore.ThisStageKanji;
 
                         if (PlayerPrefs.GetInt("ClearStage") < 1)
                         {

@@ -297,11 +297,11 @@ public class StageGameTests : SceneTest
     [Fact]
     public void EachGoalKindIsJudgedWhenTheGameEnds()
     {
-        // kind 0, the first stage: cleared by playing it, and its first three kanji open
+        // kind 0, the first stage: cleared by playing it, and all its kanji open
         Player(clearStage: 0, level: 1);
         TimeUp(1, 0);
         Assert.Equal(1, PlayerPrefs.GetInt("ClearStage"));
-        Assert.Equal("木日口", PlayerPrefs.GetString("CanUseKanji"));
+        Assert.Equal("木日口月", PlayerPrefs.GetString("CanUseKanji"));
 
         // kind 1, 300 points: 299 fails, the new kanji is not kept, and Ok goes back to the stage select
         Assert.Equal("299/300点", TimeUp(2, 299));
@@ -314,7 +314,7 @@ public class StageGameTests : SceneTest
         PlayerPrefs.SetInt("ClearStage", 2);
         Assert.Equal("5/5", TimeUp(3, 0, "林", "森", "好", "加", "明"));
         Assert.Equal(3, PlayerPrefs.GetInt("ClearStage"));
-        Assert.Equal("木日口女子又力心", PlayerPrefs.GetString("CanUseKanji"));
+        Assert.Equal("木日口月女子又力心", PlayerPrefs.GetString("CanUseKanji"));
 
         // kind 5, seven kinds and 400 points: both are needed
         PlayerPrefs.SetInt("ClearStage", 5);
