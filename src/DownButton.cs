@@ -97,9 +97,9 @@ public class DownButton : MonoBehaviour
                 if (MoveCnt > CntMax)
                 {
                     MoveCnt = 0;
-                    if (piece.DownCnt < 60)
+                    if (piece.DownCnt < Common.Define.DOWNCNT)
                     {
-                        piece.DownCnt = 60;
+                        piece.DownCnt = Common.Define.DOWNCNT;
                     }
                 }
             }

@@ -7,7 +7,7 @@ public class GameEndButton : MonoBehaviour
     {
         SingletonMonoBehaviour<AudioManager>.Instance.PlaySE("select", 0);
         SingletonMonoBehaviour<AdmobManager>.Instance.interstitialShow();
-        Common.TetojisCore.PlayMode = 3;
+        Common.TetojisCore.PlayMode = Common.PLAYMODE.SELECT;
         SingletonMonoBehaviour<FadeManager>.Instance.LoadLevel("02_Home/02_Home", 1f);
     }
 }

@@ -118,7 +118,7 @@ public class GameMain : MonoBehaviour
 		Common.TetojisCore.SuccessKanji.Clear();
 
 		//ミッションを表示するのにint型で来たものをここでキャストする
-		if (Common.TetojisCore.PlayMode == 1)
+		if (Common.TetojisCore.PlayMode == Common.PLAYMODE.STAGE)
 		{
 			switch (Common.TetojisCore.StageGoalKind)
 			{
@@ -188,7 +188,7 @@ public class GameMain : MonoBehaviour
 		if (Common.TetojisCore.GamePlayFlg)
 		{
 			//ミッションを達成しているかのチェック
-			if (Common.TetojisCore.PlayMode == 1 && Common.TetojisCore.isMissonSuccess == false)
+			if (Common.TetojisCore.PlayMode == Common.PLAYMODE.STAGE && Common.TetojisCore.isMissonSuccess == false)
 			{
 				switch (Common.TetojisCore.StageGoalKind)
 				{
@@ -293,7 +293,7 @@ public class GameMain : MonoBehaviour
 					if (1 < Common.TetojisCore.ArrayY && IsMove() == true)
 					{
 
-						if (DownCnt > 60.0f)
+						if (DownCnt > Define.DOWNCNT)
 						{
 							DownCnt = 0;
 							Common.TetojisCore.ArrayY--;
@@ -316,7 +316,7 @@ public class GameMain : MonoBehaviour
 					else if (DownCnt > 90.0f)
 					{
 						//ミッション 文字を撃破する
-						if (Common.TetojisCore.PlayMode == 1 &&
+						if (Common.TetojisCore.PlayMode == Common.PLAYMODE.STAGE &&
 							Common.TetojisCore.isMissonSuccess == false &&
 							Common.TetojisCore.StageGoalKind == 0)
 						{
@@ -484,7 +484,7 @@ public class GameMain : MonoBehaviour
 				Common.TetojisCore.tmpTime = 0;
 
 				//ステージモードでベストチェインを取っていたら反映させる
-				if (Common.TetojisCore.PlayMode == 1 && PlayerPrefs.GetInt("MaxChain") < Common.TetojisCore.Chain)
+				if (Common.TetojisCore.PlayMode == Common.PLAYMODE.STAGE && PlayerPrefs.GetInt("MaxChain") < Common.TetojisCore.Chain)
 				{
 					PlayerPrefs.SetInt("MaxChain", Common.TetojisCore.Chain);
 				}

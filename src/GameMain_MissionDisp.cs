@@ -16,7 +16,7 @@ public class GameMain_MissionDisp : MonoBehaviour
     void Update()
     {
 		//ミッション内容を表示
-        if (Common.TetojisCore.PlayMode == 1)
+        if (Common.TetojisCore.PlayMode == Common.PLAYMODE.STAGE)
         {
 			switch (Common.TetojisCore.StageGoalKind)
 			{

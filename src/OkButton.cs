@@ -19,7 +19,7 @@ public class OkButton : MonoBehaviour
 		if(0 < TetojisCore.NewSuccessKanji.Length)
 		{
 			//おかわり or ミッションかつミッション成功判定
-			if(TetojisCore.PlayMode == 0 || (TetojisCore.PlayMode == 1 && TetojisCore.isMissonSuccess))
+			if(TetojisCore.PlayMode == 0 || (TetojisCore.PlayMode == PLAYMODE.STAGE && TetojisCore.isMissonSuccess))
 			{
 				Vector3 tmpVec = NewKanjiPage.transform.localPosition;
 				//NewKanjiページを表示(1画面上部帯へズラす)
@@ -45,7 +45,7 @@ public class OkButton : MonoBehaviour
 				SingletonMonoBehaviour<AudioManager>.Instance.PlaySE("set");
 				SingletonMonoBehaviour<AudioManager>.Instance.PlayBGM("home", 0.9F);
 				//ミッション失敗のため、ステージ選択にもどる
-				TetojisCore.PlayMode = 3;
+				TetojisCore.PlayMode = PLAYMODE.SELECT;
 				SingletonMonoBehaviour<FadeManager>.Instance.LoadLevel("03_StageMode/03_StageSelect", 1.0f);
 			}
 		}
@@ -56,12 +56,12 @@ public class OkButton : MonoBehaviour
 			if(TetojisCore.PlayMode == 0)
 			{
 				//ホーム画面へ戻る
-				TetojisCore.PlayMode = 3;
+				TetojisCore.PlayMode = PLAYMODE.SELECT;
 				SingletonMonoBehaviour<FadeManager>.Instance.LoadLevel("02_Home/02_Home", 1.0f);
 			}
 			else
 			{
-				TetojisCore.PlayMode = 3;
+				TetojisCore.PlayMode = PLAYMODE.SELECT;
 				SingletonMonoBehaviour<AudioManager>.Instance.PlayBGM("home", 0.9F);
 				//ステージ選択へ戻る
 				SingletonMonoBehaviour<FadeManager>.Instance.LoadLevel("03_StageMode/03_StageSelect", 1.0f);

@@ -48,10 +48,10 @@ public class PieceTouch : MonoBehaviour
 			}
 			else
 			{
-				if (this.transform.position.x - 108.0f < ElteLin.Func.GetTouchPos(0).x&&
-				    this.transform.position.x + 108.0f > ElteLin.Func.GetTouchPos(0).x&&
-				    this.transform.position.y - 108.0f < ElteLin.Func.GetTouchPos(0).y&&
-				    this.transform.position.y + 108.0f > ElteLin.Func.GetTouchPos(0).y)
+				if (this.transform.position.x - Define.PIECE_HALFSIZE < ElteLin.Func.GetTouchPos(0).x&&
+				    this.transform.position.x + Define.PIECE_HALFSIZE > ElteLin.Func.GetTouchPos(0).x&&
+				    this.transform.position.y - Define.PIECE_HALFSIZE < ElteLin.Func.GetTouchPos(0).y&&
+				    this.transform.position.y + Define.PIECE_HALFSIZE > ElteLin.Func.GetTouchPos(0).y)
 				{
 					touchCnt += Define.FPS;
 				}

@@ -45,7 +45,7 @@ public class Result_MissionDisp : MonoBehaviour
 
 
         //ストーリーモード時はステージミッション関連を表示
-        if (Common.TetojisCore.PlayMode == 1)
+        if (Common.TetojisCore.PlayMode == Common.PLAYMODE.STAGE)
         {
             txt.text = Common.TetojisCore.StageMission;
 

@@ -9,7 +9,7 @@ public class StagePlay : MonoBehaviour {
     {
         SingletonMonoBehaviour<AudioManager>.Instance.PlaySE("set");
 
-        TetojisCore.PlayMode = 1;
+        TetojisCore.PlayMode = PLAYMODE.STAGE;
         SingletonMonoBehaviour<FadeManager>.Instance.LoadLevel("07_GameMain/GameMain", 1.0f);
     }
 }

@@ -226,7 +226,7 @@ namespace Common
             AdmobManager.Instance.SetFalse_Video_PlayEnd();
 
             //ステージプレイ時
-            if (PlayMode == 1)
+            if (PlayMode == PLAYMODE.STAGE)
             {
                 // Only sets isMissonSuccess to true and never clears it, so on failure whatever
                 // value it held before remains; kind 0 has no case and leaves it unchanged.
