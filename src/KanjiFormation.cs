@@ -33,9 +33,9 @@ public class KanjiFormation : MonoBehaviour
 	}
 
 	//漢字組み立ての判定に使用するフィールド（ナンバー付き変数）
-	public static int[,]	FieldMap			= new int[10, 16];		//漢字リスト（０～２１せいせいすう。９９９＋（０～２１）は漢字確定）
-	public static int[,]	FieldMap_ID			= new int[10, 16];
-	public static int[,]	FieldMap_OtherInfo	= new int[10, 16];		//漢字生成の5判定|消える判定|上がってくる判定
+	public static int[,]	FieldMap			= new int[Define.FIELD_WIDTH, Define.FIELD_HEIGHT];		//漢字リスト（０～２１せいせいすう。９９９＋（０～２１）は漢字確定）
+	public static int[,]	FieldMap_ID			= new int[Define.FIELD_WIDTH, Define.FIELD_HEIGHT];
+	public static int[,]	FieldMap_OtherInfo	= new int[Define.FIELD_WIDTH, Define.FIELD_HEIGHT];		//漢字生成の5判定|消える判定|上がってくる判定
 	
 	//部首と画数（テトリス辞典仕様）のリスト
 	public static List<string>	PartsKanji			= new List<string>();		//漢字部分の漢字（５二イチ）
@@ -91,7 +91,7 @@ public class KanjiFormation : MonoBehaviour
 		Image			P_ImageState= P_Image.GetComponent<Image>();
 		P_ImageState.color			= new Color(255f/255f, 200f/255f, 200f/255f);
 		
-		FieldMap_OtherInfo[x, y]	|= unchecked(1 << 16);
+		FieldMap_OtherInfo[x, y]	|= (int)CHECK_INFO.CHK_SEARCHED;
 		GuidePiece	= 0;
 		
 		//漢字作成時、Image＋テキストならTextを書き換え、Imageは残しておく。
@@ -264,17 +264,17 @@ public class KanjiFormation : MonoBehaviour
 				{
 					leftPartsFlg = true;
 					rightPartsFlg = false;
-					FieldMap_OtherInfo[x, y]	|= unchecked(1 << 8);
+					FieldMap_OtherInfo[x, y]	|= (int)POS_INFO.FORMATION_1;
 				}
 				else
 				{
-					FieldMap_OtherInfo[x2, y]	|= unchecked(1 << 8);
+					FieldMap_OtherInfo[x2, y]	|= (int)POS_INFO.FORMATION_1;
 				}
 				Kanji_ColorChange(x, y, kanjiData, leftPartsFlg);
-				FieldMap_OtherInfo[x, y + 1]|= unchecked(1 << 16);
+				FieldMap_OtherInfo[x, y + 1]|= (int)CHECK_INFO.CHK_SEARCHED;
 				
 				Kanji_ColorChange(x2, y, kanjiData, rightPartsFlg);
-				FieldMap_OtherInfo[x2, y + 1] |= unchecked(1 << 16);
+				FieldMap_OtherInfo[x2, y + 1] |= (int)CHECK_INFO.CHK_SEARCHED;
 				
 				return true;
 			}
@@ -289,8 +289,8 @@ public class KanjiFormation : MonoBehaviour
 		{
 			//漢字が縦＋斜め４方並び
 			Kanji_ColorChange(x, y, kanjiData, true);
-			FieldMap_OtherInfo[x, y]			|= unchecked(1 << 9);
-			FieldMap_OtherInfo[x, y + 1]		|= unchecked(1 << 16);
+			FieldMap_OtherInfo[x, y]			|= (int)POS_INFO.FORMATION_2;
+			FieldMap_OtherInfo[x, y + 1]		|= (int)CHECK_INFO.CHK_SEARCHED;
 
 			Kanji_ColorChange(x + 1, y + 1, kanjiData);
 			Kanji_ColorChange(x + 1, y, kanjiData);
@@ -307,10 +307,10 @@ public class KanjiFormation : MonoBehaviour
 		{
 			//漢字が縦＋斜め４方並び
 			Kanji_ColorChange(x, y, kanjiData);
-			FieldMap_OtherInfo[x - 1, y]		|= unchecked(1 << 16);
+			FieldMap_OtherInfo[x - 1, y]		|= (int)CHECK_INFO.CHK_SEARCHED;
 			
 			Kanji_ColorChange(x - 1, y - 1, kanjiData, true);
-			FieldMap_OtherInfo[x - 1, y - 1]	|= unchecked(1 << 9);
+			FieldMap_OtherInfo[x - 1, y - 1]	|= (int)POS_INFO.FORMATION_2;
 			
 			Kanji_ColorChange(x, y - 1, kanjiData);
 			
@@ -326,8 +326,8 @@ public class KanjiFormation : MonoBehaviour
 		{
 			//漢字が縦＋斜め４方並び
 			Kanji_ColorChange(x, y, kanjiData);
-			FieldMap_OtherInfo[x - 1, y]		|= unchecked(1 << 10);
-			FieldMap_OtherInfo[x, y + 1]		|= unchecked(1 << 16);
+			FieldMap_OtherInfo[x - 1, y]		|= (int)POS_INFO.FORMATION_3;
+			FieldMap_OtherInfo[x, y + 1]		|= (int)CHECK_INFO.CHK_SEARCHED;
 
 			Kanji_ColorChange(x - 1, y + 1, kanjiData);
 			Kanji_ColorChange(x - 1, y, kanjiData, true);
@@ -344,8 +344,8 @@ public class KanjiFormation : MonoBehaviour
 		{
 			//漢字が縦＋斜め４方並び
 			Kanji_ColorChange(x, y, kanjiData);
-			FieldMap_OtherInfo[x, y - 1]		|= unchecked(1 << 10);
-			FieldMap_OtherInfo[x + 1, y]		|= unchecked(1 << 16);
+			FieldMap_OtherInfo[x, y - 1]		|= (int)POS_INFO.FORMATION_3;
+			FieldMap_OtherInfo[x + 1, y]		|= (int)CHECK_INFO.CHK_SEARCHED;
 			Kanji_ColorChange(x + 1, y - 1, kanjiData);
 
 			Kanji_ColorChange(x, y - 1, kanjiData, true);
@@ -367,17 +367,17 @@ public class KanjiFormation : MonoBehaviour
 				{
 					leftPartsFlg = false;
 					rightPartsFlg = true;
-					FieldMap_OtherInfo[x, y2]	|= unchecked(1 << 12);
+					FieldMap_OtherInfo[x, y2]	|= (int)POS_INFO.FORMATION_4;
 				}
 				else
 				{
-					FieldMap_OtherInfo[x, y]	|= unchecked(1 << 12);
+					FieldMap_OtherInfo[x, y]	|= (int)POS_INFO.FORMATION_4;
 				}
 				Kanji_ColorChange(x, y, kanjiData, leftPartsFlg);
-				FieldMap_OtherInfo[x + 1, y]|= unchecked(1 << 16);
+				FieldMap_OtherInfo[x + 1, y]|= (int)CHECK_INFO.CHK_SEARCHED;
 				
 				Kanji_ColorChange(x, y2, kanjiData, rightPartsFlg);
-				FieldMap_OtherInfo[x + 1, y2] |= unchecked(1 << 16);
+				FieldMap_OtherInfo[x + 1, y2] |= (int)CHECK_INFO.CHK_SEARCHED;
 				
 				return true;
 			}
@@ -395,8 +395,8 @@ public class KanjiFormation : MonoBehaviour
 			Kanji_ColorChange(x + 1, y, kanjiData);
 			Kanji_ColorChange(x, y - 1, kanjiData, true);
 			
-			FieldMap_OtherInfo[x, y - 1]		|= unchecked(1 << 13);
-			FieldMap_OtherInfo[x + 1, y - 1]	|= unchecked(1 << 16);
+			FieldMap_OtherInfo[x, y - 1]		|= (int)POS_INFO.FORMATION_5;
+			FieldMap_OtherInfo[x + 1, y - 1]	|= (int)CHECK_INFO.CHK_SEARCHED;
 			
 			return true;	
 		}
@@ -413,8 +413,8 @@ public class KanjiFormation : MonoBehaviour
 			Kanji_ColorChange(x - 1, y, kanjiData);
 			Kanji_ColorChange(x - 1, y - 1, kanjiData, true);
 			
-			FieldMap_OtherInfo[x - 1, y - 1]	|= unchecked(1 << 13);
-			FieldMap_OtherInfo[x, y - 1]		|= unchecked(1 << 16);
+			FieldMap_OtherInfo[x - 1, y - 1]	|= (int)POS_INFO.FORMATION_5;
+			FieldMap_OtherInfo[x, y - 1]		|= (int)CHECK_INFO.CHK_SEARCHED;
 			
 			return true;
 		}
@@ -429,9 +429,9 @@ public class KanjiFormation : MonoBehaviour
 			//漢字が縦＋斜め４方並び
 			Kanji_ColorChange(x, y, kanjiData);
 			Kanji_ColorChange(x, y - 1, kanjiData, true);
-			FieldMap_OtherInfo[x, y - 1]		|= unchecked(1 << 14);
+			FieldMap_OtherInfo[x, y - 1]		|= (int)POS_INFO.FORMATION_6;
 			Kanji_ColorChange(x + 1, y - 1, kanjiData);
-			FieldMap_OtherInfo[x + 1, y]		|= unchecked(1 << 16);
+			FieldMap_OtherInfo[x + 1, y]		|= (int)CHECK_INFO.CHK_SEARCHED;
 			
 			return true;
 		}
@@ -445,10 +445,10 @@ public class KanjiFormation : MonoBehaviour
 		{
 			//漢字が縦＋斜め４方並び
 			Kanji_ColorChange(x, y, kanjiData, true);
-			FieldMap_OtherInfo[x, y]			|= unchecked(1 << 14);
+			FieldMap_OtherInfo[x, y]			|= (int)POS_INFO.FORMATION_6;
 			Kanji_ColorChange(x, y + 1, kanjiData);
 			Kanji_ColorChange(x + 1, y, kanjiData);
-			FieldMap_OtherInfo[x + 1, y + 1]	|= unchecked(1 << 16);
+			FieldMap_OtherInfo[x + 1, y + 1]	|= (int)CHECK_INFO.CHK_SEARCHED;
 			
 			return true;
 		}
@@ -463,9 +463,9 @@ public class KanjiFormation : MonoBehaviour
 			//漢字が縦＋斜め４方並び
 			Kanji_ColorChange(x, y, kanjiData);
 			Kanji_ColorChange(x - 1, y, kanjiData, true);
-			FieldMap_OtherInfo[x - 1, y]		|= unchecked(1 << 14);
+			FieldMap_OtherInfo[x - 1, y]		|= (int)POS_INFO.FORMATION_6;
 			Kanji_ColorChange(x - 1, y + 1, kanjiData);
-			FieldMap_OtherInfo[x, y + 1]		|= unchecked(1 << 16);
+			FieldMap_OtherInfo[x, y + 1]		|= (int)CHECK_INFO.CHK_SEARCHED;
 			
 			return true;
 		}
@@ -483,7 +483,7 @@ public class KanjiFormation : MonoBehaviour
 			Kanji_ColorChange(x + 1, y, kanjiData);
 			Kanji_ColorChange(x, y - 1, kanjiData, true);
 			
-			FieldMap_OtherInfo[x, y - 1]		|= unchecked(1 << 15);
+			FieldMap_OtherInfo[x, y - 1]		|= (int)POS_INFO.FORMATION_7;
 			Kanji_ColorChange(x + 1, y - 1, kanjiData);
 			
 			return true;
@@ -502,7 +502,7 @@ public class KanjiFormation : MonoBehaviour
 			Kanji_ColorChange(x - 1, y, kanjiData);
 			Kanji_ColorChange(x - 1, y - 1, kanjiData, true);
 			
-			FieldMap_OtherInfo[x - 1, y - 1]	|= unchecked(1 << 15);
+			FieldMap_OtherInfo[x - 1, y - 1]	|= (int)POS_INFO.FORMATION_7;
 			Kanji_ColorChange(x, y - 1, kanjiData);
 			
 			return true;

@@ -21,15 +21,15 @@ namespace FieldCommon
 			DownObj.Clear ();
 
 		
-			for (int i = 0; i < 10; i++) {
-				for (int v = 0; v < 16; v++) {
+			for (int i = 0; i < Common.Define.FIELD_WIDTH; i++) {
+				for (int v = 0; v < Common.Define.FIELD_HEIGHT; v++) {
 					FieldMap [i, v] = 0;
                     FieldMap_ID[i, v] = 0;
                     FieldMap_OtherInfo[i, v] = 0;
 					if((i == 0) || (v == 0) || (i == 9) || (v == 15)){
-						FieldMap[i ,v] = 999;
-                        FieldMap_ID[i, v] = 999;
-                        FieldMap_OtherInfo[i, v] = 999;
+						FieldMap[i ,v] = Common.Define.FIELD_WALL;
+                        FieldMap_ID[i, v] = Common.Define.FIELD_WALL;
+                        FieldMap_OtherInfo[i, v] = Common.Define.FIELD_WALL;
                     }
 				}	
 			}	
@@ -222,12 +222,12 @@ namespace FieldCommon
                     {
                         if (FieldMap_OtherInfo[x - 1, y] == ((int)POS_INFO.DOWN | (int)POS_INFO.HALF_HEIGHT))
                         {
-                            if (UnionKanjiFormation[i] == 1)
+                            if (UnionKanjiFormation[i] == (int)FormationType.Left_Right)
                             {
                                 if (KanjiFormation_1(kanjiPartsNo, i, 1, (x - 1), x, y)){return;}
                             }
                         }
-                        else if (UnionKanjiFormation[i] == 3)
+                        else if (UnionKanjiFormation[i] == (int)FormationType.Up_Left_DownLeft)
                         {
                             if (KanjiFormation_3_2(kanjiPartsNo,i, x, y)){return;}
                         }
@@ -239,12 +239,12 @@ namespace FieldCommon
                     {
                         if (FieldMap_OtherInfo[x + 1, y] == ((int)POS_INFO.DOWN | (int)POS_INFO.HALF_HEIGHT))
                         {
-                            if (UnionKanjiFormation[i] == 1)
+                            if (UnionKanjiFormation[i] == (int)FormationType.Left_Right)
                             {
                                 if (KanjiFormation_1(kanjiPartsNo, i, 0,(x + 1) , x, y)) {return;}
                             }
                         }
-                        else if (UnionKanjiFormation[i] == 2)
+                        else if (UnionKanjiFormation[i] == (int)FormationType.Up_Down)
                         {
                             if (KanjiFormation_2_0(kanjiPartsNo,i, x, y)){return;}
                         }
@@ -262,7 +262,7 @@ namespace FieldCommon
                         {
                             if (FieldMap_OtherInfo[x, y + 1] == ((int)POS_INFO.DOWN | (int)POS_INFO.HALF_WIDTH))
                             {
-                                if (UnionKanjiFormation[i] == 4)
+                                if (UnionKanjiFormation[i] == (int)FormationType.UpLeft_Wrap)
                                 {
                                     if (KanjiFormation_4(kanjiPartsNo, i, 1, (y + 1), x, y)) { return; }
                                 }
@@ -276,12 +276,12 @@ namespace FieldCommon
                         {
                             if (FieldMap_OtherInfo[x, y - 1] == ((int)POS_INFO.DOWN | (int)POS_INFO.HALF_WIDTH))
                             {
-                                if (UnionKanjiFormation[i] == 4)
+                                if (UnionKanjiFormation[i] == (int)FormationType.UpLeft_Wrap)
                                 {
                                     if (KanjiFormation_4(kanjiPartsNo, i, 0,(y - 1) ,x, y)) { return; }
                                 }
                             }
-                            else if (UnionKanjiFormation[i] == 6)
+                            else if (UnionKanjiFormation[i] == (int)FormationType.Up_Right_DownRight)
                             {
                                 if (KanjiFormation_6(kanjiPartsNo, i, x, y)){return;}
                             }
@@ -298,7 +298,7 @@ namespace FieldCommon
                     {
                         for (int i = 1; i < TetojisCore.GetUnionKanjiMax(); i++)
                         {
-                            if (UnionKanjiFormation[i] == 2)
+                            if (UnionKanjiFormation[i] == (int)FormationType.Up_Down)
                             {
                                 if (KanjiFormation_2_1(kanjiPartsNo, i, x, y)) { return; }
                             }
@@ -308,7 +308,7 @@ namespace FieldCommon
                     {
                         for (int i = 1; i < TetojisCore.GetUnionKanjiMax(); i++)
                         {
-                            if (UnionKanjiFormation[i] == 6)
+                            if (UnionKanjiFormation[i] == (int)FormationType.Up_Right_DownRight)
                             {
                                 if (KanjiFormation_6_1(kanjiPartsNo, i, x, y)) { return; }
                             }
@@ -318,7 +318,7 @@ namespace FieldCommon
                     {
                         for (int i = 1; i < TetojisCore.GetUnionKanjiMax(); i++)
                         {
-                            if (UnionKanjiFormation[i] == 6)
+                            if (UnionKanjiFormation[i] == (int)FormationType.Up_Right_DownRight)
                             {
                                 if (KanjiFormation_6_2(kanjiPartsNo, i, x, y)) { return; }
                             }
@@ -328,7 +328,7 @@ namespace FieldCommon
                     {
                         for (int i = 1; i < TetojisCore.GetUnionKanjiMax(); i++)
                         {
-                            if (UnionKanjiFormation[i] == 5)
+                            if (UnionKanjiFormation[i] == (int)FormationType.Up_Down_Left)
                             {
                                 if (KanjiFormation_5_1(kanjiPartsNo, i, x, y)) { return; }
                             }
@@ -338,7 +338,7 @@ namespace FieldCommon
                     {
                         for (int i = 1; i < TetojisCore.GetUnionKanjiMax(); i++)
                         {
-                            if (UnionKanjiFormation[i] == 5)
+                            if (UnionKanjiFormation[i] == (int)FormationType.Up_Down_Left)
                             {
                                 if (KanjiFormation_5_0(kanjiPartsNo, i, x, y)) { return; }
                             }
@@ -348,7 +348,7 @@ namespace FieldCommon
                     {
                         for (int i = 1; i < TetojisCore.GetUnionKanjiMax(); i++)
                         {
-                            if (UnionKanjiFormation[i] == 3)
+                            if (UnionKanjiFormation[i] == (int)FormationType.Up_Left_DownLeft)
                             {
                                 if (KanjiFormation_3_0(kanjiPartsNo, i, x, y)) { return; }
                             }
@@ -358,7 +358,7 @@ namespace FieldCommon
                     {
                         for (int i = 1; i < TetojisCore.GetUnionKanjiMax(); i++)
                         {
-                            if (UnionKanjiFormation[i] == 7)
+                            if (UnionKanjiFormation[i] == (int)FormationType.Up_RightDown_LeftDown)
                             {
                                 if (KanjiFormation_7_0(kanjiPartsNo, i, x, y)) { return; }
                             }
@@ -368,7 +368,7 @@ namespace FieldCommon
                     {
                         for (int i = 1; i < TetojisCore.GetUnionKanjiMax(); i++)
                         {
-                            if (UnionKanjiFormation[i] == 7)
+                            if (UnionKanjiFormation[i] == (int)FormationType.Up_RightDown_LeftDown)
                             {
                                 if (KanjiFormation_7_1(kanjiPartsNo, i, x, y)) { return; }
                             }
@@ -425,13 +425,13 @@ namespace FieldCommon
                             {
                                 if ((FieldMap_OtherInfo[x, y] & (int)CHECK_INFO.CHK_SEARCHED) != 0) // 完成した漢字ならパーツ移動後に空白配列が無いか探索
                                 {
-                                    if ((FieldMap_OtherInfo[x, y] & 256) != 0
-                                        || (FieldMap_OtherInfo[x, y] & 512) != 0
-                                        || (FieldMap_OtherInfo[x, y] & 1024) != 0
-                                        || (FieldMap_OtherInfo[x, y] & 4096) != 0
-                                        || (FieldMap_OtherInfo[x, y] & 8192) != 0
-                                        || (FieldMap_OtherInfo[x, y] & 16384) != 0
-                                        || (FieldMap_OtherInfo[x, y] & 32768) != 0
+                                    if ((FieldMap_OtherInfo[x, y] & (int)POS_INFO.FORMATION_1) != 0
+                                        || (FieldMap_OtherInfo[x, y] & (int)POS_INFO.FORMATION_2) != 0
+                                        || (FieldMap_OtherInfo[x, y] & (int)POS_INFO.FORMATION_3) != 0
+                                        || (FieldMap_OtherInfo[x, y] & (int)POS_INFO.FORMATION_4) != 0
+                                        || (FieldMap_OtherInfo[x, y] & (int)POS_INFO.FORMATION_5) != 0
+                                        || (FieldMap_OtherInfo[x, y] & (int)POS_INFO.FORMATION_6) != 0
+                                        || (FieldMap_OtherInfo[x, y] & (int)POS_INFO.FORMATION_7) != 0
                                         || (FieldMap_OtherInfo[x, y] & (int)POS_INFO.MAX) != 0)
                                     {
                                         if (FieldMap[x + 1, y - 1] < 1)
@@ -661,9 +661,9 @@ namespace FieldCommon
             int y = 999;
 
 
-            for (int v = 1; v < 16; v++)
+            for (int v = 1; v < Common.Define.FIELD_HEIGHT; v++)
             {
-                for (int i = 1; i < 10; i++)
+                for (int i = 1; i < Common.Define.FIELD_WIDTH; i++)
                 {
 
 
@@ -706,7 +706,7 @@ namespace FieldCommon
             #region Deletedance
             if ((FieldMap_OtherInfo[x, y] & (int)POS_INFO.MAX) != 0)
             {
-                TetojisCore.tmpScore += 1;
+                TetojisCore.tmpScore += (int)Common.Score.MAX;
                 PiecePOS_Clear(x, y + 1);
                 PiecePOS_Clear(x + 1, y + 1);
                 PiecePOS_Clear(x + 1, y);
@@ -716,8 +716,8 @@ namespace FieldCommon
             }
             else if ((FieldMap_OtherInfo[x, y] & (int)POS_INFO.HALF_HEIGHT) != 0)
             {
-                TetojisCore.tmpScore += 8;
-                TetojisCore.tmpTime += 1;
+                TetojisCore.tmpScore += (int)Common.Score.HARF;
+                TetojisCore.tmpTime += (int)Common.PlusTimeNum.HARF;
 
                 
                 PiecePOS_Clear(x, y + 1);
@@ -726,8 +726,8 @@ namespace FieldCommon
             }
             else if ((FieldMap_OtherInfo[x, y] & (int)POS_INFO.HALF_WIDTH) != 0)
             {
-                TetojisCore.tmpScore += 8;
-                TetojisCore.tmpTime += 1;
+                TetojisCore.tmpScore += (int)Common.Score.HARF;
+                TetojisCore.tmpTime += (int)Common.PlusTimeNum.HARF;
 
                 PiecePOS_Clear(x + 1, y);
                 PiecePOS_Clear(x, y);
@@ -736,8 +736,8 @@ namespace FieldCommon
             else
             {
 
-                TetojisCore.tmpScore += 32;
-                TetojisCore.tmpTime += 2;
+                TetojisCore.tmpScore += (int)Common.Score.QUARTER;
+                TetojisCore.tmpTime += (int)Common.PlusTimeNum.QUARTER;
                 PiecePOS_Clear(x, y);
                 RemovePieceSearch_QUARTER(x, y);
             }
@@ -775,7 +775,7 @@ namespace FieldCommon
 
                     continue;
                 }
-                else if ((FieldMap[x + xx[i], y + yy[i]] > 0) && (FieldMap[x + xx[i], y + yy[i]] != 999))
+                else if ((FieldMap[x + xx[i], y + yy[i]] > 0) && (FieldMap[x + xx[i], y + yy[i]] != Common.Define.FIELD_WALL))
                 {
                     PieceRemove(FieldMap_ID[(x + xx[i]), (y + yy[i])]);
                 }
@@ -821,7 +821,7 @@ namespace FieldCommon
                     
                     continue;
                 }
-                else if ((FieldMap[x + xx[i], y + yy[i]] > 0) && (FieldMap[x + xx[i], y + yy[i]] != 999))
+                else if ((FieldMap[x + xx[i], y + yy[i]] > 0) && (FieldMap[x + xx[i], y + yy[i]] != Common.Define.FIELD_WALL))
                 {
                    
                    PieceRemove(FieldMap_ID[(x + xx[i]), (y + yy[i])]);
@@ -858,7 +858,7 @@ namespace FieldCommon
                 {
                     continue;
                 }
-                else if ((FieldMap[x + xx[i], y + yy[i]] > 0) && (FieldMap[x + xx[i], y + yy[i]] != 999))
+                else if ((FieldMap[x + xx[i], y + yy[i]] > 0) && (FieldMap[x + xx[i], y + yy[i]] != Common.Define.FIELD_WALL))
                 {
                    
                     PieceRemove(FieldMap_ID[(x + xx[i]), (y + yy[i])]);
@@ -896,7 +896,7 @@ namespace FieldCommon
                     
                     continue;
                 }
-                else if ((FieldMap[x + xx[i], y + yy[i]] > 0) && (FieldMap[x + xx[i], y + yy[i]] != 999))
+                else if ((FieldMap[x + xx[i], y + yy[i]] > 0) && (FieldMap[x + xx[i], y + yy[i]] != Common.Define.FIELD_WALL))
                 {
                     PieceRemove(FieldMap_ID[(x + xx[i]), (y + yy[i])]);
                 }

@@ -237,7 +237,7 @@ namespace KanjiGuide
 						case (int)KanjiFormation.FormationType.Up_Right_DownRight://右上下型
 						if((KanjiFormation.FieldMap_OtherInfo[x, y] & (int)KanjiFormation.OtherFlag.down) != 0)
 						{
-							if(KanjiFormation.FieldMap[x + 1, y] != 999
+							if(KanjiFormation.FieldMap[x + 1, y] != Define.FIELD_WALL
 								&& KanjiFormation.FieldMap[x, y] < 999
 								&& KanjiFormation.FieldMap[x + 1, y] < 999
 								&& KanjiFormation.UnionKanji_PartsUniCode[k * 4 + 0] == KanjiFormation.PartsKanji_UniCode[partsKanjiNo]
