@@ -61,7 +61,7 @@ public class DicMain : MonoBehaviour
             var wkPos = VecPos1;
             wkPos.x = VecPos1.x + i * 216;
 
-            PieceObj = Instantiate(GameObject.Find("Piece"), wkPos, Piece.rotation) as GameObject;
+            PieceObj = Instantiate(GameObject.Find("Piece"), wkPos, Piece.rotation);
 
             PieceObj.name = "Piece" + count;
             PieceObj.transform.SetParent(NoteSize);
@@ -100,7 +100,7 @@ public class DicMain : MonoBehaviour
             var wkPos = VecPos1;
             wkPos.x = VecPos1.x + i * 216;
 
-            PieceObj = Instantiate(GameObject.Find("Piece"), wkPos, Piece.rotation) as GameObject;
+            PieceObj = Instantiate(GameObject.Find("Piece"), wkPos, Piece.rotation);
 
             PieceObj.name = "Piece" + (KanjiFormation.PartsKanji.Count + count);
             PieceObj.transform.SetParent(NoteSize);

@@ -72,7 +72,7 @@ public class GameMain : MonoBehaviour
 		Piece.localScale = new Vector2(1, 1);
 		PieceImage.localScale = new Vector2(1, 1);
 		temp = new Vector3(Piece.position.x, Piece.position.y, Piece.position.z);
-		PieceObj = (GameObject)Instantiate(GameObject.Find("Piece"), temp, Piece.rotation);
+		PieceObj = Instantiate(GameObject.Find("Piece"), temp, Piece.rotation);
 		PieceObj.gameObject.name = "Piece1";
 		PieceObj.transform.SetParent(GameObject.Find("Image").transform);
 
@@ -419,7 +419,7 @@ public class GameMain : MonoBehaviour
 					if (NewPieceFlg == true)
 					{
 						PartsName++;
-						PieceObj = (GameObject)Instantiate(GameObject.Find("Piece"), temp, Piece.rotation);
+						PieceObj = Instantiate(GameObject.Find("Piece"), temp, Piece.rotation);
 						PieceObj.gameObject.name = "Piece" + PartsName;
 						PieceObj.transform.SetParent(GameObject.Find("Image").transform);
 						//ピースの文字の表示処理

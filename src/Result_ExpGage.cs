@@ -46,7 +46,7 @@ public class Result_ExpGage : MonoBehaviour
 				//取得した新規漢字を表示
 				PieceObj = Instantiate(GameObject.Find("Piece")
 					, itemVector
-					, Piece.rotation) as GameObject;
+					, Piece.rotation);
 				PieceObj.name = "Piece" + i.ToString();
 				PieceObj.transform.SetParent(GameObject.Find("NewKanji").transform);
 				txt = PieceObj.transform.Find("PieceImage").transform.Find("Text").GetComponent<Text>();
@@ -86,7 +86,7 @@ public class Result_ExpGage : MonoBehaviour
 			}
 			
 			this.slider = this.GetComponent<Slider>();
-			this.slider.maxValue = (float) this.maxExp;
+			this.slider.maxValue = this.maxExp;
 			this.exp = tmpExp;
 		}
 	}
@@ -127,16 +127,16 @@ public class Result_ExpGage : MonoBehaviour
 		}
 		this.expCnt++;
 
-		if ((UnityEngine.Object) this.slider != (UnityEngine.Object) null)
+		if (this.slider != null)
 		{
-			this.slider.maxValue = (float) this.maxExp;
-			this.slider.value = Mathf.Clamp((float) this.exp, this.slider.minValue, this.slider.maxValue);
+			this.slider.maxValue = this.maxExp;
+			this.slider.value = Mathf.Clamp(this.exp, this.slider.minValue, this.slider.maxValue);
 		}
 		else
 		{
 			this.slider = this.GetComponent<Slider>();
-			this.slider.maxValue = (float) this.maxExp;
-			this.slider.value = Mathf.Clamp((float) this.exp, this.slider.minValue, this.slider.maxValue);
+			this.slider.maxValue = this.maxExp;
+			this.slider.value = Mathf.Clamp(this.exp, this.slider.minValue, this.slider.maxValue);
 		}
 	}
 

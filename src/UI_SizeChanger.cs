@@ -17,8 +17,8 @@ public class UI_SizeChanger : MonoBehaviour
     void Start()
     {
         //  実機の解像度取得
-        float ScreenHeight = (float)Screen.height;
-        float ScreenWidth = (float)Screen.width;
+        float ScreenHeight = Screen.height;
+        float ScreenWidth = Screen.width;
 
         //  実機の解像度を元に比を求める
         //  約分

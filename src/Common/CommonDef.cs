@@ -163,7 +163,7 @@ namespace Common
             // KanjiPartsSize must be 0–3: sizes 0 and 2 give X scale 1.0 and sizes 1 and 3 give
             // 0.5, while Y grows with the spawn row, for example ArrayY 11 gives (11 - 1) / 10 =
             // 1.0.
-            line.localScale = LineRect[(int)TetojisCore.KanjiPartsSize];
+            line.localScale = LineRect[TetojisCore.KanjiPartsSize];
 
         }
 
@@ -201,19 +201,19 @@ namespace Common
             // Spawn row is the first of rows 11 and 12 (FIELD_HEIGHT * 6 / 8 - 1 and the next row)
             // whose cell in column 4 holds a value below 1; if both are taken, row 13 is used
             // without checking it.
-            if (KanjiFormation.FieldMap[Define.FIELD_WIDTH / 2 - 1, (int)Define.FIELD_HEIGHT * 6 / 8 - 1] < 1)
+            if (KanjiFormation.FieldMap[Define.FIELD_WIDTH / 2 - 1, Define.FIELD_HEIGHT * 6 / 8 - 1] < 1)
             {
-                ArrayY = (int)Define.FIELD_HEIGHT * 6 / 8 - 1;
+                ArrayY = Define.FIELD_HEIGHT * 6 / 8 - 1;
             }
 
-            else if (KanjiFormation.FieldMap[Define.FIELD_WIDTH / 2 - 1, (int)Define.FIELD_HEIGHT * 6 / 8] < 1)
+            else if (KanjiFormation.FieldMap[Define.FIELD_WIDTH / 2 - 1, Define.FIELD_HEIGHT * 6 / 8] < 1)
             {
-                ArrayY = (int)Define.FIELD_HEIGHT * 6 / 8;
+                ArrayY = Define.FIELD_HEIGHT * 6 / 8;
             }
 
             else
             {
-                ArrayY = (int)Define.FIELD_HEIGHT * 6 / 8 + 1;
+                ArrayY = Define.FIELD_HEIGHT * 6 / 8 + 1;
             }
 
             KanjiPartsNo = kanjiNo;

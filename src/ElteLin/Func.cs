@@ -137,7 +137,7 @@ namespace ElteLin
         public static double VecToRot(Vector3 FrontVec, Vector3 TargetVec)
         {
             if (FrontVec == TargetVec) return 0.0;
-            double Rot = Math.Acos((double)Vector3.Dot(FrontVec,TargetVec));
+            double Rot = Math.Acos(Vector3.Dot(FrontVec,TargetVec));
             // Acos returns NaN when float rounding pushes the dot product outside -1..1; that case
             // becomes 0.
             if (double.IsNaN(Rot)) Rot = 0;
@@ -186,9 +186,9 @@ namespace ElteLin
         {
             if (value >= 0.0f)
             {
-                return (float)1;
+                return 1.0f;
             }
-            return (float)-1;
+            return -1.0f;
         }
         public static double Sign(double value)
         {
@@ -382,7 +382,7 @@ namespace ElteLin
             {
                 if ((val & 1) == 1)
                 {
-                    temp += (int)(1 << i);
+                    temp += 1 << i;
                 }
                 val >>= 1;
             }
