@@ -83,15 +83,11 @@ public class CSVReader
 
     public bool GetBool(int row, int col)
     {
-        string data = this.GetString(row, col);
-        // bool.Parse and int.Parse throw on text they cannot parse, and an out-of-range row or
-        // column throws from the list indexer.
-        return bool.Parse(data);
+        return bool.Parse(this.GetString(row, col));
     }
 
     public int GetInt(int row, int col)
     {
-        string data = this.GetString(row, col);
-        return int.Parse(data);
+        return int.Parse(this.GetString(row, col));
     }
 }

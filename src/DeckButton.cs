@@ -44,15 +44,11 @@ public class DeckButton : MonoBehaviour
 
         if (DeckMain.isSelectDeck[int.Parse(num) - 1])
         {
-            Image Buttompanel = this.GetComponent<Image>();
-            Color tmp = new Color(127 / 255f, 1, 1);
-            Buttompanel.color = tmp;
+            this.GetComponent<Image>().color = new Color(127 / 255f, 1, 1);
         }
         else
         {
-            Image Buttompanel = this.GetComponent<Image>();
-            Color tmp = new Color(1, 1, 1);
-            Buttompanel.color = tmp;
+            this.GetComponent<Image>().color = new Color(1, 1, 1);
         }
     }
 }

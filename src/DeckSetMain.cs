@@ -120,8 +120,7 @@ public class DeckSetMain : MonoBehaviour
             {
                 if (tx.text[0] == TetojisCore.Deck[TetojisCore.DeckNo][j])
                 {
-                    Color tmp = new Color(127 / 255f, 127 / 255f, 127 / 255f);
-                    im.color = tmp;
+                    im.color = new Color(127 / 255f, 127 / 255f, 127 / 255f);
                     break;
                 }
             }
@@ -193,8 +192,7 @@ public class DeckSetMain : MonoBehaviour
 
                 if (tx.text[0] == TetojisCore.Deck[TetojisCore.DeckNo][FlgIndex])
                 {
-                    Color tmp = new Color(127 / 255f, 127 / 255f, 127 / 255f);
-                    im.color = tmp;
+                    im.color = new Color(127 / 255f, 127 / 255f, 127 / 255f);
                 }
                 else
                 {
@@ -208,8 +206,7 @@ public class DeckSetMain : MonoBehaviour
                     }
                     if (c == 5)
                     {
-                        Color tmp = new Color(255 / 255f, 255 / 255f, 255 / 255f);
-                        im.color = tmp;
+                        im.color = new Color(255 / 255f, 255 / 255f, 255 / 255f);
                     }
                 }
             }
@@ -229,8 +226,7 @@ public class DeckSetMain : MonoBehaviour
                 {
                     if (tx.text[0] == TetojisCore.Deck[TetojisCore.DeckNo][j])
                     {
-                        Color tmp = new Color(127 / 255f, 127 / 255f, 127 / 255f);
-                        im.color = tmp;
+                        im.color = new Color(127 / 255f, 127 / 255f, 127 / 255f);
                     }
                     else
                     {
@@ -244,8 +240,7 @@ public class DeckSetMain : MonoBehaviour
                         }
                         if (c == 5)
                         {
-                            Color tmp = new Color(255 / 255f, 255 / 255f, 255 / 255f);
-                            im.color = tmp;
+                            im.color = new Color(255 / 255f, 255 / 255f, 255 / 255f);
                         }
                     }
                 }

@@ -77,8 +77,7 @@ public class GameMain : MonoBehaviour
 		PieceObj.transform.SetParent(GameObject.Find("Image").transform);
 
 		//ピースの文字の表示処理
-		PartsKanji _PartsKanji = PieceObj.transform.Find("PieceImage").Find("Text").GetComponent<PartsKanji>();
-		_PartsKanji.Init();
+		PieceObj.transform.Find("PieceImage").Find("Text").GetComponent<PartsKanji>().Init();
 
 		PieceSet("Piece1");
 		
@@ -308,8 +307,7 @@ public class GameMain : MonoBehaviour
 							}
 						}
 
-						Vector3 tmp = new Vector3(Piece.localPosition.x - 108.0f, Line.localPosition.y, Line.localPosition.z);
-						Line.localPosition = tmp;
+						Line.localPosition = new Vector3(Piece.localPosition.x - 108.0f, Line.localPosition.y, Line.localPosition.z);
 					}
 					//フィールドに重なったら落ちてくるピースを止める
 					//ガイドを非表示にする
@@ -324,8 +322,7 @@ public class GameMain : MonoBehaviour
 							Common.TetojisCore.isMissonSuccess = true;
 						}
 						DownCnt = 0;
-						Vector3 tmp = new Vector3(Piece.localPosition.x - 108.0f, Line.localPosition.y, Line.localPosition.z);
-						Line.localPosition = tmp;
+						Line.localPosition = new Vector3(Piece.localPosition.x - 108.0f, Line.localPosition.y, Line.localPosition.z);
 
 						//ガイドを非表示にする
 						if (0 < KanjiFormation.GuidePiece)
@@ -338,8 +335,7 @@ public class GameMain : MonoBehaviour
 
 						KanjiFormation.GuidePiece = 0;
 
-						GameObject _PieceImage = GameObject.Find("Piece" + tmpPartsName).transform.Find("PieceImage").gameObject;
-						Common.TetojisCore.ChangeColor(_PieceImage, 240, 240, 240, 255);
+						Common.TetojisCore.ChangeColor(GameObject.Find("Piece" + tmpPartsName).transform.Find("PieceImage").gameObject, 240, 240, 240, 255);
 
 						SingletonMonoBehaviour<AudioManager>.Instance.PlaySE("landing", 0f);	//着地の音声
 
@@ -423,8 +419,7 @@ public class GameMain : MonoBehaviour
 						PieceObj.gameObject.name = "Piece" + PartsName;
 						PieceObj.transform.SetParent(GameObject.Find("Image").transform);
 						//ピースの文字の表示処理
-						PartsKanji _PartsKanji = PieceObj.transform.Find("PieceImage").Find("Text").GetComponent<PartsKanji>();
-						_PartsKanji.Init();
+						PieceObj.transform.Find("PieceImage").Find("Text").GetComponent<PartsKanji>().Init();
 						Piece2 = PieceObj.GetComponent<RectTransform>();
 
 						Vector2 _Vector;

@@ -88,8 +88,7 @@ public class KanjiFormation : MonoBehaviour
 	public static void Kanji_ColorChange(int x, int y, int kanjiName, bool isPOS_3 = false)
 	{
 		GameObject		P_Image		= GameObject.Find("Piece" + (FieldMap_ID[x, y]).ToString()).transform.Find("PieceImage").gameObject;
-		Image			P_ImageState= P_Image.GetComponent<Image>();
-		P_ImageState.color			= new Color(255f/255f, 200f/255f, 200f/255f);
+		P_Image.GetComponent<Image>().color			= new Color(255f/255f, 200f/255f, 200f/255f);
 		
 		FieldMap_OtherInfo[x, y]	|= (int)CHECK_INFO.CHK_SEARCHED;
 		GuidePiece	= 0;
@@ -117,8 +116,7 @@ public class KanjiFormation : MonoBehaviour
 		GameObject	P_Image;
 		
 		P_Image	= GameObject.Find("Piece" + (FieldMap_ID[x, y]).ToString()).transform.Find("PieceImage").gameObject;
-		Transform P_ImageT = P_Image.GetComponent<RectTransform>();
-		P_ImageT.localScale = new Vector3(
+		P_Image.GetComponent<RectTransform>().localScale = new Vector3(
 			1f,
 			1f,
 			1f
@@ -126,8 +124,7 @@ public class KanjiFormation : MonoBehaviour
 		
 		AudioManager.Instance.PlaySE("kanji_ok");
 		P_Image	= GameObject.Find("Piece" + (FieldMap_ID[x, y]).ToString()).transform.Find("PieceImage").gameObject.transform.Find("Text").gameObject;
-		Text P_Text	= P_Image.GetComponent<Text>();
-		P_Text.text	= UnionKanji[kanjiName];
+		P_Image.GetComponent<Text>().text	= UnionKanji[kanjiName];
 		
 		bool	flg		= false;
 		

@@ -146,8 +146,7 @@ public class Result_ExpGage : MonoBehaviour
 		{
 			Destroy(levelUp);
 		}
-		Quaternion rota = Quaternion.identity;
-		levelUp = Instantiate(levelUpTmp,new Vector2(540, 1280),rota);
+		levelUp = Instantiate(levelUpTmp,new Vector2(540, 1280),Quaternion.identity);
 		levelUp.transform.localScale = new Vector2(2, 2);
 		levelUp.transform.SetParent(this.gameObject.transform);
 		levelUp.transform.localPosition = new Vector2(this.gameObject.transform.localPosition.x,this.gameObject.transform.localPosition.y + 500);

@@ -139,8 +139,7 @@ public class StageMain : MonoBehaviour
 
         if (2 > PlayerPrefs.GetInt("FirstPlay"))
         {
-            Help hp_flg = GameObject.Find("UI_BackGround").transform.Find("Help").GetComponent<Help>();
-            hp_flg.DispFlg = 1;
+            GameObject.Find("UI_BackGround").transform.Find("Help").GetComponent<Help>().DispFlg = 1;
             TetojisCore.StageTutorialNo = 0;
         }
         PlayerPrefs.SetInt("FirstPlay", 2);

@@ -166,9 +166,7 @@ namespace FieldCommon
             if ((FieldMap_OtherInfo[x, y] & (int)POS_INFO.MAX) != 0) // 漢字パーツMAXなら漢字完成
             {
                 GameObject imagepiece = GameObject.Find("Piece" + FieldMap_ID[x, y].ToString()).transform.Find("PieceImage").gameObject;
-                Image image = imagepiece.GetComponent<Image>();
-                Color col = new Color(1.0f, 200 / 255.0f, 200 / 255.0f);
-                image.color = col;
+                imagepiece.GetComponent<Image>().color = new Color(1.0f, 200 / 255.0f, 200 / 255.0f);
 
 
 
