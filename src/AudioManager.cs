@@ -62,7 +62,7 @@ public class AudioManager : SingletonMonoBehaviour<AudioManager>
 	}
 
 	//BGMの再生（流れているBGMをフェードアウトしてから）
-	public void PlayBGM(string bgmName, float fadeSpeed)
+	public void PlayBGM(string bgmName, float fadeTime)
 	{
 		//同じBGMが流れていれば何もしない
 		if (bgmSource.isPlaying && bgmSource.clip.name == bgmName && !isFadeOut)
@@ -74,7 +74,7 @@ public class AudioManager : SingletonMonoBehaviour<AudioManager>
 
 		if (bgmSource.isPlaying)
 		{
-			FadeOutBGM(fadeSpeed);
+			FadeOutBGM(fadeTime);
 		}
 		else
 		{
@@ -90,9 +90,9 @@ public class AudioManager : SingletonMonoBehaviour<AudioManager>
 	}
 
 	//BGMのフェードアウト
-	public void FadeOutBGM(float fadeSpeed)
+	public void FadeOutBGM(float fadeTime)
 	{
-		fadeSeconds = fadeSpeed;
+		fadeSeconds = fadeTime;
 		isFadeOut = bgmSource.isPlaying;
 	}
 

@@ -25,10 +25,10 @@ public class Back : MonoBehaviour
             {
                 if (0 < ImageRect.position.y)
                 {
-                    Prof pp_flg = GameObject.Find("UI_BackGround").transform.Find("Profile").GetComponent<Prof>();
-                    Help hp_flg = GameObject.Find("UI_BackGround").transform.Find("Help").GetComponent<Help>();
-                    Option op_flg = GameObject.Find("UI_BackGround").transform.Find("Option").GetComponent<Option>();
-                    if (pp_flg.DispFlg == 0 && hp_flg.DispFlg == 0 && op_flg.DispFlg == 0)
+                    Prof prof = GameObject.Find("UI_BackGround").transform.Find("Profile").GetComponent<Prof>();
+                    Help help = GameObject.Find("UI_BackGround").transform.Find("Help").GetComponent<Help>();
+                    Option option = GameObject.Find("UI_BackGround").transform.Find("Option").GetComponent<Option>();
+                    if (prof.DispFlg == 0 && help.DispFlg == 0 && option.DispFlg == 0)
                     {
                         ImageRect.localPosition = new Vector3(ImageRect.localPosition.x, ImageRect.localPosition.y - 1920, ImageRect.localPosition.z);
                     }

@@ -31,19 +31,19 @@ public class DeckKanjiOut : MonoBehaviour {
             {
                 if(j == 5-1)
                 {
-                    char[] fuga = new char[5];
+                    char[] deckKanji = new char[5];
 
                     for(int p = 0;p < 5;p++)
                     {
-                        fuga[p] = TetojisCore.Deck[TetojisCore.DeckNo][p];
+                        deckKanji[p] = TetojisCore.Deck[TetojisCore.DeckNo][p];
                     }
-                    fuga[index] = ' ';
+                    deckKanji[index] = ' ';
 
                     TetojisCore.Deck[TetojisCore.DeckNo] = string.Empty;
 
                     for (int k = 0; k < 5; k++)
                     {
-                        TetojisCore.Deck[TetojisCore.DeckNo] += fuga[k];
+                        TetojisCore.Deck[TetojisCore.DeckNo] += deckKanji[k];
                     }
 
                     Text OpText = GameObject.Find("Kanji" + (index + 1).ToString()).transform.Find("Text").gameObject.GetComponent<Text>();

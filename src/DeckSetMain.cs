@@ -185,10 +185,10 @@ public class DeckSetMain : MonoBehaviour
         {
             for(int i=0;i<TetojisCore.CanUseKanji.Length;i++)
             {
-                GameObject NamePan = GameObject.Find("Piece" + i.ToString()).transform.Find("PieceImage").gameObject;
+                GameObject pieceImage = GameObject.Find("Piece" + i.ToString()).transform.Find("PieceImage").gameObject;
 
-                Text tx = NamePan.transform.Find("Text").GetComponent<Text>();
-                Image im = NamePan.GetComponent<Image>();
+                Text tx = pieceImage.transform.Find("Text").GetComponent<Text>();
+                Image im = pieceImage.GetComponent<Image>();
 
                 if (tx.text[0] == TetojisCore.Deck[TetojisCore.DeckNo][FlgIndex])
                 {
@@ -217,10 +217,10 @@ public class DeckSetMain : MonoBehaviour
 
             for (int i = 0; i < TetojisCore.CanUseKanji.Length; i++)
             {
-                GameObject NamePan = GameObject.Find("Piece" + i.ToString()).transform.Find("PieceImage").gameObject;
+                GameObject pieceImage = GameObject.Find("Piece" + i.ToString()).transform.Find("PieceImage").gameObject;
 
-                Text tx = NamePan.transform.Find("Text").GetComponent<Text>();
-                Image im = NamePan.GetComponent<Image>();
+                Text tx = pieceImage.transform.Find("Text").GetComponent<Text>();
+                Image im = pieceImage.GetComponent<Image>();
 
                 for (int j=0;j<5;j++)
                 {

@@ -27,11 +27,11 @@ public class Deck_SetPiece : MonoBehaviour
 
         if (index != 999)
         {
-            Text Txtn = transform.Find("PieceImage").Find("Text").gameObject.GetComponent<Text>();
+            Text pieceText = transform.Find("PieceImage").Find("Text").gameObject.GetComponent<Text>();
 
             for (int j = 0; j < 5; j++)
             {
-                if (TetojisCore.Deck[TetojisCore.DeckNo][j] == Txtn.text[0])
+                if (TetojisCore.Deck[TetojisCore.DeckNo][j] == pieceText.text[0])
                 {
                     break;
                 }
@@ -39,18 +39,18 @@ public class Deck_SetPiece : MonoBehaviour
                 {
                     if (j == 5 - 1)
                     {
-                        char[] fuga = new char[5];
+                        char[] deckKanji = new char[5];
 
                         for (int p = 0; p < 5; p++)
                         {
-                            fuga[p] = TetojisCore.Deck[TetojisCore.DeckNo][p];
+                            deckKanji[p] = TetojisCore.Deck[TetojisCore.DeckNo][p];
                         }
-                        fuga[index] = Txtn.text[0];
+                        deckKanji[index] = pieceText.text[0];
 
                         TetojisCore.Deck[TetojisCore.DeckNo] = string.Empty;
                         for (int b = 0; b < 5; b++)
                         {
-                            TetojisCore.Deck[TetojisCore.DeckNo] += fuga[b];
+                            TetojisCore.Deck[TetojisCore.DeckNo] += deckKanji[b];
                         }
 
                         SingletonMonoBehaviour<AudioManager>.Instance.PlaySE("landing", 0.0f);

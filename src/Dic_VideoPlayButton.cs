@@ -28,8 +28,8 @@ public class Dic_VideoPlayButton : MonoBehaviour
 
         for (int i = 1; i < KanjiFormation.UnionKanji.Count; i++)
         {
-            int We = KanjiFormation.PartsKanji.Count + i;
-            PieceText = GameObject.Find("Piece" + We.ToString()).transform.Find("PieceImage").transform.Find("Text").GetComponent<Text>();
+            int pieceNo = KanjiFormation.PartsKanji.Count + i;
+            PieceText = GameObject.Find("Piece" + pieceNo.ToString()).transform.Find("PieceImage").transform.Find("Text").GetComponent<Text>();
 
             if (1 > PieceText.color.a)
             {
@@ -55,8 +55,8 @@ public class Dic_VideoPlayButton : MonoBehaviour
 
         for (int i = 1; i < KanjiFormation.UnionKanji.Count; i++)
         {
-            int We = KanjiFormation.PartsKanji.Count + i;
-            PieceText = GameObject.Find("Piece" + We.ToString()).transform.Find("PieceImage").transform.Find("Text").GetComponent<Text>();
+            int pieceNo = KanjiFormation.PartsKanji.Count + i;
+            PieceText = GameObject.Find("Piece" + pieceNo.ToString()).transform.Find("PieceImage").transform.Find("Text").GetComponent<Text>();
 
             if (1 > PieceText.color.a)
             {
@@ -67,8 +67,8 @@ public class Dic_VideoPlayButton : MonoBehaviour
 
         if (GrayFlg)
         {
-            RectTransform VideoPlayReclect = GameObject.Find("PlayVideo").GetComponent<RectTransform>();
-            VideoPlayReclect.localPosition = new Vector2(VideoPlayReclect.localPosition.x, VideoPlayReclect.localPosition.y + 1920);
+            RectTransform VideoPlayRect = GameObject.Find("PlayVideo").GetComponent<RectTransform>();
+            VideoPlayRect.localPosition = new Vector2(VideoPlayRect.localPosition.x, VideoPlayRect.localPosition.y + 1920);
             SingletonMonoBehaviour<AdmobManager>.Instance.SetFalse_Video_PlayEnd();
         }
     }

@@ -147,7 +147,7 @@ public class FadeManager : SingletonMonoBehaviour<FadeManager>
     private void FadeDisp()
     {
         //決め打ち
-        float orginalWidth = 1080.0f; //横
+        float originalWidth = 1080.0f; //横
         float originalHeight = 1920.0f;//高さ
 
 
@@ -181,10 +181,10 @@ public class FadeManager : SingletonMonoBehaviour<FadeManager>
         if (scaleRateY * 2 < scaleRateX)
         {
             //縦
-            ScaleRate = orginalWidth / scaleRateY;
+            ScaleRate = originalWidth / scaleRateY;
             float h2 = scaleRateX * ScaleRate;
 
-            resize = new Vector2(Screen.width / orginalWidth, Screen.height / h2);
+            resize = new Vector2(Screen.width / originalWidth, Screen.height / h2);
         }
         else
         {

@@ -14,7 +14,7 @@ public class GameMain : MonoBehaviour
 	//赤い線(子にポイントがある)
 	public RectTransform Field;
 
-	private Vector3 temp;
+	private Vector3 spawnPos;
 	private bool NewPieceFlg;	//次のピースが生成されるフラグ
 	private bool GameOverFlg;	//ゲームオーバーのフラグ
 
@@ -71,8 +71,8 @@ public class GameMain : MonoBehaviour
 		PieceImage = Piece.Find("PieceImage").GetComponent<RectTransform>();
 		Piece.localScale = new Vector2(1, 1);
 		PieceImage.localScale = new Vector2(1, 1);
-		temp = new Vector3(Piece.position.x, Piece.position.y, Piece.position.z);
-		PieceObj = Instantiate(GameObject.Find("Piece"), temp, Piece.rotation);
+		spawnPos = new Vector3(Piece.position.x, Piece.position.y, Piece.position.z);
+		PieceObj = Instantiate(GameObject.Find("Piece"), spawnPos, Piece.rotation);
 		PieceObj.gameObject.name = "Piece1";
 		PieceObj.transform.SetParent(GameObject.Find("Image").transform);
 
@@ -415,7 +415,7 @@ public class GameMain : MonoBehaviour
 					if (NewPieceFlg == true)
 					{
 						PartsName++;
-						PieceObj = Instantiate(GameObject.Find("Piece"), temp, Piece.rotation);
+						PieceObj = Instantiate(GameObject.Find("Piece"), spawnPos, Piece.rotation);
 						PieceObj.gameObject.name = "Piece" + PartsName;
 						PieceObj.transform.SetParent(GameObject.Find("Image").transform);
 						//ピースの文字の表示処理

@@ -85,7 +85,7 @@ public class KanjiFormation : MonoBehaviour
 		PlusTimeBack = GameObject.Find("PlusTimerBack").GetComponent<Image>();
 	}
 	
-	public static void Kanji_ColorChange(int x, int y, int kanjiName, bool isPOS_3 = false)
+	public static void Kanji_ColorChange(int x, int y, int kanjiNo, bool isPOS_3 = false)
 	{
 		GameObject		P_Image		= GameObject.Find("Piece" + (FieldMap_ID[x, y]).ToString()).transform.Find("PieceImage").gameObject;
 		P_Image.GetComponent<Image>().color			= new Color(255f/255f, 200f/255f, 200f/255f);
@@ -96,22 +96,22 @@ public class KanjiFormation : MonoBehaviour
 		//漢字作成時、Image＋テキストならTextを書き換え、Imageは残しておく。
 		if (isPOS_3)
 		{
-			Kanji_Change(x, y, kanjiName);
+			Kanji_Change(x, y, kanjiNo);
 			
 			//漢字確定は別判定で
-			FieldMap[x, y]			= 999 + kanjiName;
+			FieldMap[x, y]			= 999 + kanjiNo;
 		}
 		//ImageかTextのどちらか一択なら、Text（漢字の文字列）のほう残しておく。
 		//Imageは消しておく。
 		else
 		{
 			//漢字確定
-			FieldMap[x, y]			= 999 + kanjiName;
+			FieldMap[x, y]			= 999 + kanjiNo;
 			Destroy(P_Image);
 		}
 	}
 	
-	public static void Kanji_Change(int x, int y, int kanjiName)
+	public static void Kanji_Change(int x, int y, int kanjiNo)
 	{
 		GameObject	P_Image;
 		
@@ -124,13 +124,13 @@ public class KanjiFormation : MonoBehaviour
 		
 		AudioManager.Instance.PlaySE("kanji_ok");
 		P_Image	= GameObject.Find("Piece" + (FieldMap_ID[x, y]).ToString()).transform.Find("PieceImage").gameObject.transform.Find("Text").gameObject;
-		P_Image.GetComponent<Text>().text	= UnionKanji[kanjiName];
+		P_Image.GetComponent<Text>().text	= UnionKanji[kanjiNo];
 		
 		bool	flg		= false;
 		
 		for (int i = 0; i < TetojisCore.SuccessKanji.Count; i++)
 		{
-			if (TetojisCore.SuccessKanji[i] == UnionKanji[kanjiName])
+			if (TetojisCore.SuccessKanji[i] == UnionKanji[kanjiNo])
 			{
 				flg	= true;
 				break;
@@ -141,11 +141,11 @@ public class KanjiFormation : MonoBehaviour
 		{
 			int count = 0;
 
-			TetojisCore.SuccessKanji.Add(UnionKanji[kanjiName]);
+			TetojisCore.SuccessKanji.Add(UnionKanji[kanjiNo]);
 			
 			for (int i = 0; i < TetojisCore.DicKanji.Length; i ++)
 			{
-				if (TetojisCore.DicKanji[i] == UnionKanji[kanjiName][0])
+				if (TetojisCore.DicKanji[i] == UnionKanji[kanjiNo][0])
 				{
 					break;
 				}
@@ -153,20 +153,20 @@ public class KanjiFormation : MonoBehaviour
 			}
 			if (count == TetojisCore.DicKanji.Length)
 			{
-				TetojisCore.NewSuccessKanji += UnionKanji[kanjiName][0];
+				TetojisCore.NewSuccessKanji += UnionKanji[kanjiNo][0];
 			}
 		}
 	}
 	
 	//漢字列挙時、タメし用に丹念に作成。
 	//リザルト実装時は特に必要ない、というか邪魔
-	public static void Debug_DicMaxUnion(int kanjiName)
+	public static void Debug_DicMaxUnion(int kanjiNo)
 	{	
 		bool	flg		= false;
 		
 		for (int i = 0; i < TetojisCore.SuccessKanji.Count; i++)
 		{
-			if (TetojisCore.SuccessKanji[i] == UnionKanji[kanjiName])
+			if (TetojisCore.SuccessKanji[i] == UnionKanji[kanjiNo])
 			{
 				flg	= true;
 				break;
@@ -177,11 +177,11 @@ public class KanjiFormation : MonoBehaviour
 		{
 			int count = 0;
 
-			TetojisCore.SuccessKanji.Add(UnionKanji[kanjiName]);
+			TetojisCore.SuccessKanji.Add(UnionKanji[kanjiNo]);
 			
 			for (int i = 0; i < TetojisCore.DicKanji.Length; i ++)
 			{
-				if (TetojisCore.DicKanji[i] == UnionKanji[kanjiName][0])
+				if (TetojisCore.DicKanji[i] == UnionKanji[kanjiNo][0])
 				{
 					break;
 				}
@@ -189,18 +189,18 @@ public class KanjiFormation : MonoBehaviour
 			}
 			if (count == TetojisCore.DicKanji.Length)
 			{
-				TetojisCore.NewSuccessKanji += UnionKanji[kanjiName][0];
+				TetojisCore.NewSuccessKanji += UnionKanji[kanjiNo][0];
 			}
 		}
 	}
 	
-	public static void Debug_DicMaxParts(int kanjiName)
+	public static void Debug_DicMaxParts(int kanjiNo)
 	{	
 		bool	flg		= false;
 		
 		for (int i = 0; i < TetojisCore.SuccessKanji.Count; i++)
 		{
-			if (TetojisCore.SuccessKanji[i] == PartsKanji[kanjiName])
+			if (TetojisCore.SuccessKanji[i] == PartsKanji[kanjiNo])
 			{
 				flg	= true;
 				break;
@@ -211,11 +211,11 @@ public class KanjiFormation : MonoBehaviour
 		{
 			int count = 0;
 
-			TetojisCore.SuccessKanji.Add(PartsKanji[kanjiName]);
+			TetojisCore.SuccessKanji.Add(PartsKanji[kanjiNo]);
 			
 			for (int i = 0; i < TetojisCore.DicKanji.Length; i ++)
 			{
-				if (TetojisCore.DicKanji[i] == PartsKanji[kanjiName][0])
+				if (TetojisCore.DicKanji[i] == PartsKanji[kanjiNo][0])
 				{
 					break;
 				}
@@ -223,7 +223,7 @@ public class KanjiFormation : MonoBehaviour
 			}
 			if (count == TetojisCore.DicKanji.Length)
 			{
-				TetojisCore.NewSuccessKanji += PartsKanji[kanjiName][0];
+				TetojisCore.NewSuccessKanji += PartsKanji[kanjiNo][0];
 			}
 		}
 	}

@@ -101,7 +101,7 @@ public class RotateText : BaseMeshEffect
 				int	count	= i/6;
 				
 				// 回転させる文字の場合
-				if( IsNotRotateChar( characters[count] ) ){
+				if( IsRotateChar( characters[count] ) ){
 					// The midpoint of stream vertices 0 and 3 is used as the glyph's centre, and
 					// the glyph is rotated around that point.
 					Vector2 center = Vector2.Lerp(vertexList[i].position, vertexList[i + 3].position, 0.5f);
@@ -147,8 +147,6 @@ public class RotateText : BaseMeshEffect
 				case '、':
 				case '。':
 				case '．':
-					// The first number is added to y and the second to x, so these punctuation
-					// marks move 25 units up.
 					OtherAdjustMoji(i, 25.0f, 0);
 					break;
 				case 'う':
@@ -182,13 +180,11 @@ public class RotateText : BaseMeshEffect
 	//================================
 	// 回転しない判定
 	//================================
-	private bool IsNotRotateChar( char moji)
+	private bool IsRotateChar( char moji)
 	{
 		for( int i=0; i<notRotateChar.Length; ++i ){
 			// 回転させない文字の場合はfalse
 			if( notRotateChar[i] == moji ){
-				// The return value is inverted: a match returns false, so true means "rotate this
-				// character".
 				return false;
 			}
 		}
@@ -212,7 +208,7 @@ public class RotateText : BaseMeshEffect
 	//================================
 	// 図形の微調整
 	//================================
-	private void OtherAdjustMoji(int i, float x, float y){
+	private void OtherAdjustMoji(int i, float dy, float dx){
 		Vector2 center = Vector2.Lerp( vertexList[i].position, vertexList[i + 3].position, 0.5f );
 		for (int j = 0; j < 6; j++)
 		{
@@ -220,8 +216,8 @@ public class RotateText : BaseMeshEffect
 			
 			Vector3 pos = data.position - (Vector3)center;
 			Vector2 position = new Vector2(
-				pos.x + y,
-				pos.y + x
+				pos.x + dx,
+				pos.y + dy
 				);
 			data.position = (Vector3)(position + center);
 			

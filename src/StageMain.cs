@@ -24,7 +24,7 @@ public class StageMain : MonoBehaviour
     private Text[] StageKanjiTxt = new Text[5];
     public int tempStageNum;
     public int tempStageSelectNum;
-    private int temp;
+    private int shownStageNum;
     public int MaxStageNum;
     private RectTransform StageNextBtn;
     private RectTransform StageBackBtn;
@@ -38,7 +38,7 @@ public class StageMain : MonoBehaviour
     private Text ThisStageKanjiNumTxt;
     private void Start()
     {
-        temp = 999;
+        shownStageNum = 999;
 
         CSVReader cr = new CSVReader("//");
         cr.Load("StageData");
@@ -165,9 +165,9 @@ public class StageMain : MonoBehaviour
         StageGuideTxt.text = StageGuide[tempStageSelectNum];
         TetojisCore.StageMission = StageGuide[tempStageSelectNum];
 
-        if (temp != tempStageNum)
+        if (shownStageNum != tempStageNum)
         {
-            temp = tempStageNum;
+            shownStageNum = tempStageNum;
 
             if (tempStageNum * 3 + 1 < PlayerPrefs.GetInt("ClearStage") + 1 && PlayerPrefs.GetInt("Level") >= NextStageList[(tempStageNum * 3)])
             {

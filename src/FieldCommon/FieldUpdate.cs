@@ -384,11 +384,11 @@ namespace FieldCommon
 
         private static void DownKanjiObj(int x, int y)
         {
-            RectTransform pos = GameObject.Find("Piece" + FieldMap_ID[x, y].ToString()).GetComponent<RectTransform>();
-            Vector2 pos_temp = pos.localPosition;
-            pos.transform.localPosition = new Vector2(pos_temp.x, pos_temp.y - 108);
+            RectTransform pieceRect = GameObject.Find("Piece" + FieldMap_ID[x, y].ToString()).GetComponent<RectTransform>();
+            Vector2 pos_temp = pieceRect.localPosition;
+            pieceRect.transform.localPosition = new Vector2(pos_temp.x, pos_temp.y - 108);
 
-            string Name = pos.name;
+            string Name = pieceRect.name;
             Name = Name.Substring(5);
                 
             if (KanjiFormation.GuidePiece == int.Parse(Name))
@@ -683,13 +683,13 @@ namespace FieldCommon
 
                 if ((FieldMap_OtherInfo[x,y] & (int)CHECK_INFO.CHK_SEARCHED) != 0)
                 {
-                    GameObject MaxPiece = GameObject.Find("Piece" + id.ToString());
+                    GameObject piece = GameObject.Find("Piece" + id.ToString());
 
                     
 
                     Pauser.Pause(EffPause: true, gameoverPause: false, gameRestart: false);
 
-                    RemoveKanji_Add(MaxPiece.GetComponent<RectTransform>().position, MaxPiece, FieldMap_OtherInfo[x,y]);
+                    RemoveKanji_Add(piece.GetComponent<RectTransform>().position, piece, FieldMap_OtherInfo[x,y]);
 
                     PieceRemove(x, y);
 
