@@ -69,7 +69,6 @@ public class CSVReader
                 this.MaxLine++;
             }
         }
-        // The asset is released only after every line has been read.
         Resources.UnloadAsset(this.csv);
         this.csv = null;
         Resources.UnloadUnusedAssets();

@@ -86,7 +86,6 @@ public class DebugSystem : MonoBehaviour
         //	デバッグ時
         if (DebugText != null)
         {
-            // The text is rebuilt from empty each frame, so nothing piles up across frames.
             DebugText.text = string.Empty;
             DebugText.text += text + CommandData;
         }
@@ -122,7 +121,6 @@ public class DebugSystem : MonoBehaviour
     }
     public void DebugButton(int id)
     {
-        // Presses are appended without limit until a checkCommand match clears them.
         DebugCommand.Add(id);
     }
 }

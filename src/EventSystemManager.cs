@@ -1,6 +1,3 @@
-/*
- * Does nothing when attached: Start and Update both have empty bodies.
- */
 using UnityEngine;
 
 public class EventSystemManager : MonoBehaviour

@@ -29,8 +29,6 @@ public class ReturnHome : MonoBehaviour {
 		}else{
 			// ボリームを保存位してから変換
 			if( Common.TetojisCore.PlayMode < Common.PLAYMODE.SELECT ){
-				// The saved volume is restored only for modes ranked below SELECT in the enum;
-				// when the mode is already SELECT or above, the volume is left as it is.
 				SingletonMonoBehaviour<AudioManager>.Instance.ChangeBGMVolume( PlayerPrefs.GetFloat ("BGM_VOLUME_KEY") );
 			}
 			

@@ -52,7 +52,6 @@ public class RotateText : BaseMeshEffect
 	//================================
 	public override void ModifyMesh(VertexHelper vertexHelper)
 	{
-		// While the effect is inactive the mesh is returned without changes.
 		if (!IsActive())
 		{
 			return;
@@ -94,8 +93,6 @@ public class RotateText : BaseMeshEffect
 				return;
 			}
 			
-			// The index steps by six, so count = i/6 identifies the character; for example, vertex
-			// 12 belongs to the third character.
 			for( int i=0, n=vertexList.Count; i<n; i+=6 ){
 				// 何文字目か
 				int	count	= i/6;

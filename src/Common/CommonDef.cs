@@ -87,10 +87,6 @@ namespace Common
         public static int NormaScore;//得点ノルマ
         public static int NormaKanjiKindNum;//獲得漢字の種類数ノルマ
         public static string CanUseKanji; //使用可能な漢字の文字列
-        /// <summary>
-        /// Reached only through SetPartsKanjiMax/GetPartsKanjiMax, as UNION_KANJI_MAX is through
-        /// its own pair.
-        /// </summary>
         private static int PARTS_KANJI_MAX;
         private static int UNION_KANJI_MAX;
         public static string ThisStageKanji;//使用可能な漢字の文字列

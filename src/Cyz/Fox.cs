@@ -13,9 +13,6 @@ namespace Cyz
     /// </summary>
     public class Fox
     {
-        /// <summary>
-        /// Every member is static, so an instance carries nothing.
-        /// </summary>
         public Fox()
         {
         }
@@ -45,7 +42,6 @@ namespace Cyz
 		/// <param name="option">インストール情報のオプション</param>
 		public static void trackInstall(FoxTrackOption option)
 		{ 
-			// Forwards to the FoxTrackPluginAndroid overload that takes the option object.
 			FoxTrackPluginAndroid.trackInstall(option);
 			Debug.Log("FOX-LIB onLaunch with options");
 		}
@@ -84,7 +80,6 @@ namespace Cyz
         /// <returns></returns>
         public static bool isConversionCompleted()
         {
-            // Returns the plugin's answer directly, with no log line.
             return FoxTrackPluginAndroid.isConversionCompleted();
         }
 

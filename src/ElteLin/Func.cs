@@ -15,9 +15,6 @@ using UnityEngine.UI;
 
 namespace ElteLin
 {
-    /// <summary>
-    /// Every member is static, so callers use Func.X and never need an instance on a GameObject.
-    /// </summary>
     public class Func : MonoBehaviour
     {
         /// <summary>
@@ -53,14 +50,12 @@ namespace ElteLin
 
             if (id < Input.touchCount)
             {
-                // Touch.position is a Vector2 in screen pixels; it widens to a Vector3 with z = 0.
                 return Input.GetTouch(id).position;
             }
             else if (id == 0)
             {
                 if (Input.GetMouseButton(0))
                 {
-                    // mousePosition is in the same screen-pixel space as touch positions.
                     touchPos = Input.mousePosition;
                 }
                 return touchPos;
@@ -114,7 +109,6 @@ namespace ElteLin
         /// <returns></returns>
         public static Vector3 EulerVec(Vector3 vec)
         {
-            // vec is a struct passed by value, so normalizing touches only this copy.
             vec.Normalize();
 
             Vector3 outVec;
@@ -214,8 +208,6 @@ namespace ElteLin
 			{
 				return value;
 			}
-			// int.MinValue times -1 overflows back to int.MinValue in the default unchecked
-			// context.
 			return value * -1;
         }
         public static float Abs(float value)

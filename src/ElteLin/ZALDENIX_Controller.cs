@@ -48,8 +48,6 @@ namespace ElteLin{
 		
 		// 押された瞬間の値を取得
 		public static bool	PushKey( KEYCODE keycode){
-			// Unlike GetKey, this is true only on the frame the button goes down, not while it is
-			// held.
 			if( Application.platform == RuntimePlatform.Android ){	// Android
 				return Input.GetButtonDown(codeName[(int)keycode, (int)PLATFORM.ANDROID]);
 			}else if( Application.platform == RuntimePlatform.WindowsPlayer

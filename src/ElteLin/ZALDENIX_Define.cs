@@ -19,15 +19,9 @@ namespace ElteLin {
 		X,
 		Y,
 		MENU,
-		/// <summary>
-		/// MAX equals 5, the number of keys before it.
-		/// </summary>
 		MAX,
 	}
 
-	/// <summary>
-	/// Serializable lets Unity show and fill this struct in Inspector fields.
-	/// </summary>
 	[Serializable]
 	public struct ZALDENIX_GeneralWindow{
 		public GameObject obj;
@@ -52,9 +46,6 @@ namespace Common {
 	}
 }
 
-/// <summary>
-/// Each value is a distinct power of two, so values can be combined with | and tested with &amp;.
-/// </summary>
 internal enum POS_INFO{
 	MAX = 1 << 0,
 	QUARTER = 1 << 3,
