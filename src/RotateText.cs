@@ -113,7 +113,7 @@ public class RotateText : BaseMeshEffect
 						    pos.x * Mathf.Cos(Mathf.PI * 0.5f) - pos.y * Mathf.Sin(Mathf.PI * 0.5f),
 						    pos.x * Mathf.Sin(Mathf.PI * 0.5f) + pos.y * Mathf.Cos(Mathf.PI * 0.5f)
 						    );
-						data.position = (Vector3)(position + center);
+						data.position = position + center;
 						
 						vertexList[i+j] = data;
 					}
@@ -133,7 +133,7 @@ public class RotateText : BaseMeshEffect
 						    pos.x,
 						    pos.y + 10.0f
 						    );
-						data.position = (Vector3)(position + center);
+						data.position = position + center;
 						
 						vertexList[i+j] = data;
 					}
@@ -216,7 +216,7 @@ public class RotateText : BaseMeshEffect
 				pos.x + dx,
 				pos.y + dy
 				);
-			data.position = (Vector3)(position + center);
+			data.position = position + center;
 			
 			vertexList[i+j] = data;
 		}
