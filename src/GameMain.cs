@@ -422,11 +422,7 @@ public class GameMain : MonoBehaviour
 						PieceObj.transform.Find("PieceImage").Find("Text").GetComponent<PartsKanji>().Init();
 						Piece2 = PieceObj.GetComponent<RectTransform>();
 
-						Vector2 _Vector;
-						_Vector.x = 1.0f;
-						_Vector.y = 1.0f;
-
-						Piece2.localScale = _Vector;
+						Piece2.localScale = new Vector2(1.0f, 1.0f);
 
 						NewPieceFlg = false;
 					}
