@@ -9,8 +9,6 @@ using Xunit;
 
 public class AdTests : SceneTest, IDisposable
 {
-    static AudioSource Bgm => AudioManager.Instance.gameObject.GetComponents<AudioSource>()[0];
-
     /// <summary>Notes the BGM volume each time an ad stand-in reports that its ad is on screen.</summary>
     class AdWatch : StringWriter
     {

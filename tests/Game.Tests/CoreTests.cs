@@ -5,8 +5,6 @@ using Xunit;
 
 public class AudioManagerTests : SceneTest
 {
-    static AudioSource Bgm => AudioManager.Instance.gameObject.GetComponents<AudioSource>()[0];
-
     [Fact]
     public void SavedVolumesAreKeptAndUnsavedChangesAreNot()
     {

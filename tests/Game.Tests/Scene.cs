@@ -51,6 +51,9 @@ public abstract class SceneTest : IDisposable
         return output.ToString().Split(Environment.NewLine);
     }
 
+    /// <summary>The AudioManager's first source, the one that plays the BGM.</summary>
+    protected static AudioSource Bgm => AudioManager.Instance.gameObject.GetComponents<AudioSource>()[0];
+
     protected static string TextAt(string path) => GameObject.Find(path).GetComponent<UnityEngine.UI.Text>().text;
 
     protected static float YOf(string path) => GameObject.Find(path).transform.localPosition.y;
