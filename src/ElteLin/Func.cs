@@ -389,8 +389,9 @@ namespace ElteLin
         /// <returns></returns>
         public static string WebLoading(string filename)
         {
+            string path = Application.persistentDataPath + "/" + filename;
             //	ファイルがローカルにあるか
-            if (File.Exists(Application.persistentDataPath + "/" + filename) == false)
+            if (File.Exists(path) == false)
             {
                 //	ファイルが無いのでサーバーからダウンロード
                 using WWW www = new WWW(
@@ -412,8 +413,8 @@ namespace ElteLin
                     Debug.Log("DownloadComplete!\r\n");
 
                     //	ストレージに書き込み
-                    Directory.CreateDirectory(Path.GetDirectoryName(Application.persistentDataPath + "/" + filename));
-                    File.WriteAllBytes(Application.persistentDataPath + "/" + filename, www.bytes);
+                    Directory.CreateDirectory(Path.GetDirectoryName(path));
+                    File.WriteAllBytes(path, www.bytes);
                 }
                 else
                 {
@@ -424,7 +425,7 @@ namespace ElteLin
                 }
             }
             // Both the cached case and the just-downloaded case return the same local path.
-            return Application.persistentDataPath + "/" + filename;
+            return path;
         }
 
         /// <summary>
